@@ -1,0 +1,8 @@
+/// <summary>
+/// Values are implicit, so reordering members changes their numbers.
+/// </summary>
+public enum ActivityFeedItemType
+{
+	passive = 0,
+	active
+}

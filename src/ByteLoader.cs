@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class ByteLoader : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}

@@ -1,0 +1,10 @@
+using UnityEngine;
+
+public class DestroyThisSoon : MonoBehaviour {
+
+	// Use this for initialization
+	void Start () {
+		Destroy(gameObject);
+	}
+
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// A component with no members.
+/// </summary>
+public class DoubleTapDetector: UnityEngine.MonoBehaviour {
+
+   
+}

@@ -1,0 +1,11 @@
+namespace GameAnalyticsSDK
+{
+    /// <summary>
+    /// No member is 0, so an unset value matches neither member.
+    /// </summary>
+    public enum GAGender
+    {
+        Male = 1,
+        Female= 2
+    }
+}

@@ -1,0 +1,67 @@
+using UnityEngine;
+
+using System.IO;
+using System.Text;
+using ICSharpCode.SharpZipLib.Zip;
+
+public class ZipHelper : MonoBehaviour 
+{
+
+public static byte[] CompressString(string data)
+    {
+        byte[] bufferData;
+        
+        using (StringWriter stringWriter = new StringWriter()) 
+        { 
+            ASCIIEncoding asciiEncoding = new ASCIIEncoding();
+            // ASCII turns every non-ASCII character into '?', so such text does not survive the
+            // round trip.
+            bufferData = asciiEncoding.GetBytes(data.ToString());
+        }
+        using(Stream streamData = new MemoryStream())
+        {
+            using(ZipOutputStream zipStream = new ZipOutputStream(streamData))
+            {
+                zipStream.SetLevel(9);
+        ZipEntry zipEntry = new ZipEntry("temp-filename");
+        zipEntry.DateTime = System.DateTime.Now;
+        zipStream.PutNextEntry(zipEntry);
+        zipStream.Write(bufferData, 0, bufferData.Length);
+        // Finish writes the rest of the archive, so the stream is copied only after this call.
+        zipStream.Finish();
+        
+        byte[] compressedBytes = new byte[streamData.Length];
+        streamData.Seek(0, SeekOrigin.Begin);
+        streamData.Read(compressedBytes, 0, compressedBytes.Length);       
+        
+        zipStream.Close();
+        return compressedBytes;
+    }
+        }
+    }
+
+public static string UncompressString(byte[] compressedData) 
+{
+    
+  using(Stream inputStream = new MemoryStream(compressedData))
+  {      
+      using(ZipInputStream zipStream = new ZipInputStream(inputStream))
+      {      
+  // Only the first entry is read.
+  ZipEntry ns = zipStream.GetNextEntry();
+         byte[] data = new byte[ns.Size];
+        
+         // A single Read may return fewer bytes than the entry size. A mismatch is only logged,
+         // and unread bytes stay zero in the result.
+         int uncompressedSize = zipStream.Read(data, 0, data.Length);
+         if (uncompressedSize != ns.Size)
+         {
+            Debug.LogError("Invalid read: " + uncompressedSize);
+         }
+        string decompressed = System.Text.Encoding.ASCII.GetString(data);
+        return decompressed;
+    }
+  }
+}
+
+}
