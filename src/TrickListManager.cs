@@ -181,7 +181,7 @@ public class TrickListManager : MonoBehaviour
 		public string cleanness;
 	}
 	
-	public void DoTrickEvent(string trickIdIn, bool useTextDisplay)
+	public void DoTrickEvent(string trickIdIn, bool useTextDisplay = false)
 	{
 		// The first two characters of the id are read as the trick type: 3 is aerial, 4 is grind
 		// and 7 is manual. A shorter id, or one that is not numeric, throws.

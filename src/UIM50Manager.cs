@@ -532,7 +532,7 @@ public class UIM50Manager : MonoBehaviour
 				}
 			}
 		}
-		else if(currentRun.runType == RunType.empty)
+		else if(currentRun.runType == RunType.userRun)
 		{
 			starsGameObject.SetActive(false);
 			if(currentRun.isNullOrEmpty)
