@@ -35,7 +35,7 @@ public class LoginCookieManager
 	{
 		get
 		{
-			if (PlayerPrefs.HasKey ("deviceHasPreviousLoggedInUser")) {		
+			if (PlayerPrefs.HasKey ("previousLoggedInSessionToken")) {		
 				return PlayerPrefs.GetString ("previousLoggedInSessionToken");				
 			} else {
 				return string.Empty;

@@ -167,6 +167,7 @@ public class TouchRecorder : MonoBehaviour {
 	    if (touch1down && touch2down) bytethingIn = 3;
 	    
 	    touchesCrumbs.Add(new TouchesCrumb(time, touchesTemp[0], touchesTemp[1], bytethingIn));
+	    crumbsCount++;
 	}
 	
 		
