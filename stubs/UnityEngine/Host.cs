@@ -35,7 +35,7 @@ namespace UnityEngine
             public float time, rate;
         }
 
-        /// <summary>Destroys every object, clears scenes, assets, input, time and coroutines, and points
+        /// <summary>Destroys every object, clears scenes, assets, input, time (and frameSeconds) and coroutines, and points
         /// Application.persistentDataPath (and so PlayerPrefs and Parse files) at the given folder.</summary>
         public static void Reset(string persistentDataPath = null)
         {
@@ -52,8 +52,9 @@ namespace UnityEngine
             quitRequested = false;
             Input.Clear();
             Time.Reset();
-            SetScreen(1280, 720, 320f);
-            Screen.fullScreen = true;
+            frameSeconds = 1f / 60f;
+            Screen.SetResolution(1280, 720, true);
+            Screen.dpi = 320f;
             Application.Reset();
             Random.seed = 0;
             RenderTexture.active = null;
