@@ -76,6 +76,7 @@ namespace Parse
             }
         }
 
+        /// <summary>A copy of the stored user with this username; given a password, only if it matches.</summary>
         internal static ParseUser FindUser(string username, string password)
         {
             lock (sync)
