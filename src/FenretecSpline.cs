@@ -1,5 +1,9 @@
-using System;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class FenretecSpline : MonoBehaviour { }
+/// <summary>
+/// The spline a FenretecSplineNode belongs to: a node's position and rotation are kept relative to
+/// this component's transform.
+/// </summary>
+public class FenretecSpline : MonoBehaviour
+{
+}

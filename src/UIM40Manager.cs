@@ -1,5 +1,14 @@
-using System;
-using System.Collections.Generic;
 using UnityEngine;
 
-public class UIM40Manager : MonoBehaviour { public void RepositionTable() { } }
+/// <summary>
+/// The multiplayer menu page: its match panels sit in one table.
+/// </summary>
+public class UIM40Manager : MonoBehaviour
+{
+	public UITable table;
+
+	public void RepositionTable()
+	{
+		table.repositionNow = true;
+	}
+}
