@@ -1,8 +1,7 @@
-using System;
-using System.Collections.Generic;
-using UnityEngine;
-
+/// <summary>
+/// Something the player does during a run. Tricks derive from it.
+/// </summary>
 public class RunEvent
 {
-    public enum PlayerAction { grind, skill, aerialTrick, manual }
+	public enum PlayerAction { grind, skill, aerialTrick, manual }
 }
