@@ -15,11 +15,14 @@ public abstract class HostTest : IDisposable
 	protected HostTest()
 	{
 		Host.Reset(dataPath);
+		Parse.ParseServer.Reset();
+		HutongGames.PlayMaker.FsmVariables.ResetGlobals();
 	}
 
 	public virtual void Dispose()
 	{
 		Host.Reset();
+		Parse.ParseServer.Reset();
 		if (Directory.Exists(dataPath)) Directory.Delete(dataPath, true);
 	}
 }
