@@ -1,8 +1,9 @@
-using System;
-using System.Collections.Generic;
-using UnityEngine;
+using System.IO;
 
 public static class FileIO
 {
-    public static void WriteStringToFileFullPath(string contents, string fullPath) { }
+	public static void WriteStringToFileFullPath(string contents, string fullPath)
+	{
+		File.WriteAllText(fullPath, contents);
+	}
 }
