@@ -72,11 +72,16 @@ public class Run
 	}
 
 	/// <summary>
-	/// Ends the player's copy of this run and tells the listeners whether it succeeded.
+	/// Ends the player's copy of this run and tells the listeners whether it succeeded; a
+	/// successful copy counts as a run copied.
 	/// </summary>
 	public void OnRunComplete(bool didSucceed)
 	{
 		_isPlayerCopyingRun = false;
+		if (didSucceed)
+		{
+			EventManager.OnRunCopied(true);
+		}
 		if (onRunCompleteE != null)
 		{
 			onRunCompleteE(didSucceed);

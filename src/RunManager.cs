@@ -162,11 +162,19 @@ public class RunManager : MonoBehaviour
 	public void SaveRecordedRunToFileWithSlot(int slot)
 	{
 		WriteRunFile(RecordedRunAsPlayersRun(), UserSlotPath(slot));
+		PlayerManager.AddFaveRunStored(Application.loadedLevelName);
 		BuildSavedRunList();
 	}
 
+	/// <summary>
+	/// A public run that its cached copy did not yet hold as beaten counts as completed.
+	/// </summary>
 	public void SavePublicRunToFileWithSlotNo(Run run, int slot)
 	{
+		if (run.runType == RunType.publicRun && run.hasBeenBeaten && !ReadRunFile(PublicSlotPath(slot)).hasBeenBeaten)
+		{
+			PlayerManager.AddPublicRunCompleted(Application.loadedLevelName);
+		}
 		WriteRunFile(run, PublicSlotPath(slot));
 	}
 
@@ -207,9 +215,13 @@ public class RunManager : MonoBehaviour
 		return run;
 	}
 
+	/// <summary>
+	/// Each run built counts on the loading bar.
+	/// </summary>
 	Run BuildRun(Run run, RunType runType)
 	{
 		run.runType = runType;
+		EventManager.OnRunBuilt(true);
 		return run;
 	}
 
