@@ -90,20 +90,26 @@ public class CloudManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Each profile field the user holds replaces the local one; a completed tutorial stays
-	/// completed.
+	/// The device's own profile is newer than the user's copy, which is saved from it at each
+	/// level load: the user fills only the fields the device does not hold (PlayerManager keeps
+	/// them under the user's field names), and a tutorial completed on either stays completed.
 	/// </summary>
 	void StoreUserLocally(ParseUser user)
 	{
 		PlayerPrefs.SetString("userName", user.Username);
-		if (user.ContainsKey("userAlias")) PlayerManager.userAlias = user["userAlias"].ToString();
-		if (user.ContainsKey("eloRank")) PlayerManager.eloRank = Convert.ToSingle(user["eloRank"]);
-		if (user.ContainsKey("stars")) PlayerManager.stars = Convert.ToInt32(user["stars"]);
-		if (user.ContainsKey("stance")) PlayerManager.stance = Convert.ToInt32(user["stance"]);
+		if (DeviceLacks("userAlias", user)) PlayerManager.userAlias = user["userAlias"].ToString();
+		if (DeviceLacks("eloRank", user)) PlayerManager.eloRank = Convert.ToSingle(user["eloRank"]);
+		if (DeviceLacks("stars", user)) PlayerManager.stars = Convert.ToInt32(user["stars"]);
+		if (DeviceLacks("stance", user)) PlayerManager.stance = Convert.ToInt32(user["stance"]);
 		if (user.ContainsKey("Tutorial_Complete") && Convert.ToInt32(user["Tutorial_Complete"]) == 1) PlayerManager.tutorialComplete = 1;
-		if (user.ContainsKey("shoeSelection")) PlayerManager.shoeSelection = user["shoeSelection"].ToString();
-		if (user.ContainsKey("boardSelection")) PlayerManager.boardSelection = user["boardSelection"].ToString();
-		if (user.ContainsKey("lastPlayedLevel")) PlayerManager.lastPlayedLevel = user["lastPlayedLevel"].ToString();
+		if (DeviceLacks("shoeSelection", user)) PlayerManager.shoeSelection = user["shoeSelection"].ToString();
+		if (DeviceLacks("boardSelection", user)) PlayerManager.boardSelection = user["boardSelection"].ToString();
+		if (DeviceLacks("lastPlayedLevel", user)) PlayerManager.lastPlayedLevel = user["lastPlayedLevel"].ToString();
+	}
+
+	static bool DeviceLacks(string key, ParseUser user)
+	{
+		return user.ContainsKey(key) && !PlayerPrefs.HasKey(key);
 	}
 
 	void SetProfileFields(ParseUser user)
