@@ -18,6 +18,8 @@ public class CloudManager : MonoBehaviour
 	public static bool connectionAvailable;
 	public bool cloudFeaturesEnabled = true;
 	public int callbackPendingCount;
+	// A new account's rank, as the game's sign-up test stores it.
+	public float newPlayerEloRank = 1400f;
 
 	private List<Action<Action>> _initQueue = new List<Action<Action>>();
 
@@ -64,6 +66,10 @@ public class CloudManager : MonoBehaviour
 		string password = Guid.NewGuid().ToString("N");
 		user.Username = "Anon:" + Guid.NewGuid().ToString("N");
 		user.Password = password;
+		if (!PlayerPrefs.HasKey("eloRank"))
+		{
+			PlayerManager.eloRank = newPlayerEloRank;
+		}
 		SetProfileFields(user);
 		user.SignUpAsync().ContinueWith(t => OnMainThread(() => OnSignUp(t, user, password)));
 	}
