@@ -125,13 +125,15 @@ namespace UnityEngine
             Input.EndFrame();
         }
         public static void RunFrames(int count) { for (int i = 0; i < count; i++) RunFrame(); }
-        /// <summary>Runs frames until the condition holds or maxFrames have run; true when it held.</summary>
+        /// <summary>Runs frames until the condition holds or maxFrames have run; true when it held. Each frame also
+        /// lets a millisecond of real time pass, so work on other threads (Parse's tasks) can come back.</summary>
         public static bool RunUntil(Func<bool> condition, int maxFrames)
         {
             for (int i = 0; !condition(); i++)
             {
                 if (i >= maxFrames) return false;
                 RunFrame();
+                System.Threading.Thread.Sleep(1);
             }
             return true;
         }
