@@ -103,7 +103,7 @@ public class AssetManager : MonoBehaviour
 		if (currentShoePath == string.Empty || currentShoePath == null)
 		{
 			PlayerManager.shoeSelection = defaultShoePath;
-			PlayerManager.SetGearPurchased(defaultShoePath);
+			PlayerManager.SetGearPurchased(currentShoePath);
 		}
 		GameObject gameObject = (GameObject)Resources.Load(currentShoePath);
 		// A stored path that no longer resolves to a resource falls back to the default in the
@@ -111,7 +111,7 @@ public class AssetManager : MonoBehaviour
 		if (gameObject == null)
 		{
 			PlayerManager.shoeSelection = defaultShoePath;
-			PlayerManager.SetGearPurchased(defaultShoePath);
+			PlayerManager.SetGearPurchased(currentShoePath);
 			gameObject = (GameObject)Resources.Load(currentShoePath);
 		}
 		// A temporary copy is created only to read its ShoeDisplayItem. The material and meshes
@@ -123,13 +123,13 @@ public class AssetManager : MonoBehaviour
 		if (currentBoardPath == string.Empty || currentBoardPath == null)
 		{
 			PlayerManager.boardSelection = defaultBoardPath;
-			PlayerManager.SetGearPurchased(defaultBoardPath);
+			PlayerManager.SetGearPurchased(currentBoardPath);
 		}
 		GameObject gameObject3 = (GameObject)Resources.Load(currentBoardPath);
 		if (gameObject3 == null)
 		{
 			PlayerManager.boardSelection = defaultBoardPath;
-			PlayerManager.SetGearPurchased(defaultBoardPath);
+			PlayerManager.SetGearPurchased(currentBoardPath);
 			gameObject3 = (GameObject)Resources.Load(currentBoardPath);
 		}
 		GameObject gameObject4 = (GameObject)UnityEngine.Object.Instantiate(gameObject3, Vector3.zero, Quaternion.identity);
