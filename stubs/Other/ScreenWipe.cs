@@ -1,5 +1,5 @@
-// Stands in for the Unity-wiki ScreenWipe script: CrossFadePro waits its time, then swaps the cameras
-// (nothing is drawn headless).
+// Stands in for the Unity-wiki ScreenWipe script: CrossFadePro waits its time, then swaps the cameras, from cam1
+// to cam2, or back from cam2 to cam1 when fadeForwards is false (nothing is drawn headless).
 using System.Collections;
 using UnityEngine;
 
@@ -13,6 +13,7 @@ public class ScreenWipe : MonoBehaviour
 	public IEnumerator CrossFadePro(Camera cam1, Camera cam2, float time)
 	{
 		yield return new WaitForSeconds(time);
+		if (!fadeForwards) { Camera c = cam1; cam1 = cam2; cam2 = c; }
 		cam2.gameObject.SetActive(true);
 		cam2.enabled = true;
 		cam1.enabled = false;
