@@ -58,50 +58,74 @@ public class MenuAndMatchTests : HostTest
 	[Fact]
 	public void J18_SpotsUnlockFromRunCountsAndTheUnlockPostsOneFeedItem()
 	{
+		Host.RegisterScene("StonerPlaza_Final", () => { });
+		Application.LoadLevel("StonerPlaza_Final");
+		Host.RunFrame();
 		LevelPanel tutorial = Panel("Tutorial_Final", 2, 1), stoner = Panel("StonerPlaza_Final", 3, 3), gap = Panel("CarlsbadGap_Final", 3, 3);
 		UIM30MenuManager m30 = Spots(tutorial, stoner, gap);
 		List<ActivityFeedItemSerializable> feed = new List<ActivityFeedItemSerializable>();
 		System.Action<ActivityFeedItemSerializable> onFeed = feed.Add;
 		EventManager.onActivityFeedActionE += onFeed;
-		try
-		{
-			PlayerManager.AddFaveRunStored("Tutorial_Final");
-			m30.Initialize();
-			Assert.Equal(1, m30.levelsUnlocked);
-			Assert.True(Unlocked(tutorial) && tutorial.buttonLoadLevel.isClickable);
-			Assert.False(Unlocked(stoner) || Unlocked(gap) || stoner.buttonLoadLevel.isClickable);
-			Assert.Equal(Color.red, stoner.spotTitle.color);
-			Assert.Equal("1", tutorial.runsToStoreLabel.text);
-			Assert.Equal("1", tutorial.runsToCopyLabel.text);
-			Assert.True(tutorial.objectivesUI[0].activeSelf);
-			Assert.Equal("2 LOCKED", m30.lockedSeparatorCounterLabel.text);
-			Assert.Equal("1 PLAYABLE", m30.unLockedSeparatorCounterLabel.text);
-			Assert.Equal("002a", m30.lockedPanelSeparator.name);
+		PlayerManager.AddFaveRunStored("Tutorial_Final");
+		UIManager ui = new GameObject("ui").AddComponent<UIManager>();
+		ui.M30Manager = m30;
+		ui.InitSpotsScreen();
+		Assert.Equal(1, m30.levelsUnlocked);
+		Assert.True(Unlocked(tutorial) && tutorial.buttonLoadLevel.isClickable);
+		Assert.False(Unlocked(stoner) || Unlocked(gap) || stoner.buttonLoadLevel.isClickable);
+		Assert.Equal(Color.red, stoner.spotTitle.color);
+		Assert.Equal("1", tutorial.runsToStoreLabel.text);
+		Assert.Equal("1", tutorial.runsToCopyLabel.text);
+		Assert.True(tutorial.objectivesUI[0].activeSelf);
+		Assert.Equal("2 LOCKED", m30.lockedSeparatorCounterLabel.text);
+		Assert.Equal("1 PLAYABLE", m30.unLockedSeparatorCounterLabel.text);
+		Assert.Equal("002a", m30.lockedPanelSeparator.name);
 
-			// A locked spot's button loads nothing.
-			stoner.gameObject.SendMessage("OnClick");
-			m30.CheckForNewLevelUnlock();
-			Assert.Empty(feed);
+		// A locked spot's button loads nothing.
+		stoner.gameObject.SendMessage("OnClick");
+		m30.CheckForNewLevelUnlock();
+		Assert.Empty(feed);
 
-			PlayerManager.AddFaveRunStored("Tutorial_Final");
-			PlayerManager.AddPublicRunCompleted("Tutorial_Final");
-			m30.CheckForNewLevelUnlock();
-			m30.CheckForNewLevelUnlock();
-			Assert.Equal(2, m30.levelsUnlocked);
-			Assert.True(Unlocked(stoner) && stoner.buttonLoadLevel.isClickable && !Unlocked(gap));
-			Assert.Equal("3", stoner.runsToStoreLabel.text);
-			Assert.True(stoner.objectivesUI[0].activeSelf);
-			Assert.False(tutorial.objectivesUI[0].activeSelf);
-			Assert.Equal("1 LOCKED", m30.lockedSeparatorCounterLabel.text);
-			ActivityFeedItemSerializable item = Assert.Single(feed);
-			Assert.Equal("Stoner Park", item.byLine);
-			Assert.Equal("Player.SpotUnlocked", item.name);
-			Assert.Contains(Host.log, l => l.Contains("LevelUnlock:Stoner Park"));
-		}
-		finally
-		{
-			EventManager.onActivityFeedActionE -= onFeed;
-		}
+		PlayerManager.AddFaveRunStored("Tutorial_Final");
+		PlayerManager.AddPublicRunCompleted("Tutorial_Final");
+		m30.CheckForNewLevelUnlock();
+		m30.CheckForNewLevelUnlock();
+		EventManager.onActivityFeedActionE -= onFeed;
+		Assert.Equal(2, m30.levelsUnlocked);
+		Assert.True(Unlocked(stoner) && stoner.buttonLoadLevel.isClickable && !Unlocked(gap));
+		Assert.Equal("3", stoner.runsToStoreLabel.text);
+		Assert.True(stoner.objectivesUI[0].activeSelf);
+		Assert.False(tutorial.objectivesUI[0].activeSelf);
+		Assert.True(stoner.objectivesUI[2].activeSelf && !stoner.objectivesUI[3].activeSelf);
+		Assert.True(!tutorial.objectivesUI[2].activeSelf && tutorial.objectivesUI[3].activeSelf);
+		// Nor does the loaded spot's.
+		stoner.gameObject.SendMessage("OnClick");
+		Assert.Equal("1 LOCKED", m30.lockedSeparatorCounterLabel.text);
+		ActivityFeedItemSerializable item = Assert.Single(feed);
+		Assert.Equal("Stoner Park", item.byLine);
+		Assert.Equal("Player.SpotUnlocked", item.name);
+		Assert.Contains(Host.log, l => l.Contains("LevelUnlock:Stoner Park"));
+		NoExceptions();
+	}
+
+	[Fact]
+	public void J18_TheLastSpotsTargetUnlocksNothingMoreAndComingSoonShowsOnlyItsText()
+	{
+		LevelPanel tutorial = Panel("Tutorial_Final", 0, 0), les = Panel("LES_Final", 1, 0), soon = Panel("MACBA_Final", 0, 0);
+		UIM30MenuManager m30 = Spots(tutorial, les);
+		m30.comingSoonLevel = soon;
+		m30.Initialize();
+		Assert.Equal(2, m30.levelsUnlocked);
+		PlayerManager.AddFaveRunStored("LES_Final");
+		m30.CheckForNewLevelUnlock();
+		Assert.Equal(2, m30.levelsUnlocked);
+		Assert.Equal(0, m30.levelsLocked);
+		Assert.True(Unlocked(tutorial) && Unlocked(les));
+		Assert.False(tutorial.objectivesUI[0].activeSelf || les.objectivesUI[0].activeSelf);
+		Assert.Equal("0", les.runsToStoreLabel.text);
+		Assert.True(soon.comingSoonTextObject.activeSelf);
+		Assert.False(soon.lockedItems[0].activeSelf || soon.unlockedItems[0].activeSelf || soon.buttonLoadLevel.isClickable);
+		Assert.DoesNotContain(Host.log, l => l.Contains("LevelUnlock"));
 		NoExceptions();
 	}
 
@@ -292,7 +316,7 @@ public class MenuAndMatchTests : HostTest
 		Assert.Equal(new[] { false, false, true, false }, skate.DOTS.Select(Blinks));
 		Assert.False(Blinks(skate.SKATE[0]));
 		Host.RunFrames(30);
-		Assert.NotEqual(Color.white, skate.DOTS[2].color);
+		Assert.InRange(skate.DOTS[2].color.r, 0.1f, 0.9f);
 
 		skate.SetSKATELetters(0, true);
 		Assert.Equal("00000", lit(skate.SKATE));
