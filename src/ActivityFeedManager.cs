@@ -120,6 +120,15 @@ public class ActivityFeedManager : MonoBehaviour
 
     public void DestroyItem(GameObject thisItem)
     {
+        int index = itemList.IndexOf(thisItem);
+        serializableItemList.RemoveAt(index);
+        itemList.RemoveAt(index);
+        Destroy(thisItem);
+        UpdatePlayerPrefs();
+
+        RefreshNotificationBubble();
+        ResetListItemNumbering();
+        ResetTablePositions();
     }
 
 
