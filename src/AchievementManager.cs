@@ -73,7 +73,7 @@ public class AchievementManager : MonoBehaviour
 
     /// <summary>
     /// Awake calls this on every instance, including ones that did not become Instance, so each one
-    /// adds its own handlers.
+    /// adds its own handlers; DeInit removes them.
     /// </summary>
     public void Init()
     {
@@ -91,6 +91,12 @@ public class AchievementManager : MonoBehaviour
     {
         foreach (var achievement in challengeBasedAchievements)
             achievement.DeInit();
+
+        EventManager.onPurchaseBoardE -= BoardsUnlockedCheck;
+        EventManager.onRunCopiedE -= RunsCopied200Check;
+        EventManager.onRunCopiedE -= RunsCopied500Check;
+        EventManager.onTrickActionE -= TreFlipsCheck;
+        EventManager.onStarsEarnedE -= StarsEarned100Check;
     }
 
     private void StarsEarned100Check(int delta)
