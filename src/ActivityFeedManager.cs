@@ -123,6 +123,7 @@ public class ActivityFeedManager : MonoBehaviour
         int index = itemList.IndexOf(thisItem);
         serializableItemList.RemoveAt(index);
         itemList.RemoveAt(index);
+        thisItem.SetActive(false);
         Destroy(thisItem);
         UpdatePlayerPrefs();
 
