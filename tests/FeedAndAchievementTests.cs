@@ -89,6 +89,7 @@ public class FeedAndAchievementTests : HostTest
 		Host.RunFrames(1);
 		Assert.True(active == null);
 		Assert.Equal(new[] { "Challenge complete", "Spot unlocked" }, Shown(feed));
+		Assert.Equal(new[] { 0f, -100f }, feed.itemList.Select(i => i.transform.localPosition.y).OrderByDescending(y => y));
 		Assert.Equal("0", feed.notificationBubbleLabel.text);
 		Assert.DoesNotContain("FS180", PlayerPrefs.GetString("ActivityFeedItemList"));
 		Assert.Contains("Spot unlocked", PlayerPrefs.GetString("ActivityFeedItemList"));
