@@ -275,6 +275,7 @@ public class TrickAndChallengeTests : HostTest
 			EventManager.OnTrickAction(new AerialTrick("0300000003"));
 		Assert.Equal(3, PlayerPrefs.GetInt("aerialTrick_0300000003"));
 		Assert.Equal(new[] { 1, 1, 1 }, s.Dots(s.fs180));
+		Assert.Equal("|Tut.Done|", s.Display);
 		Assert.Equal(1, PlayerManager.tutorialComplete);
 		Assert.False(s.challenges.isInTutorial);
 		Assert.Equal(30, PlayerManager.stars);
