@@ -120,6 +120,16 @@ public class ActivityFeedManager : MonoBehaviour
 
     public void DestroyItem(GameObject thisItem)
     {
+        int index = itemList.IndexOf(thisItem);
+        serializableItemList.RemoveAt(index);
+        itemList.RemoveAt(index);
+        thisItem.SetActive(false);
+        Destroy(thisItem);
+        UpdatePlayerPrefs();
+
+        RefreshNotificationBubble();
+        ResetListItemNumbering();
+        ResetTablePositions();
     }
 
 
