@@ -106,8 +106,8 @@ namespace UnityEngine
 
     public sealed class Application
     {
-        /// <summary>A device platform, so the game's device code runs.</summary>
-        public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
+        /// <summary>Host.platform: a device platform (Android) unless the host says otherwise.</summary>
+        public static RuntimePlatform platform { get { return Host.platform; } }
         public static bool isEditor { get { return false; } }
         /// <summary>The folder Host.Reset gave, else $PERSISTENT_DATA_PATH, else ./PersistentData (created).</summary>
         public static string persistentDataPath { get { return Host.DataPath(); } }

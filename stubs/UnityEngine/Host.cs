@@ -15,6 +15,8 @@ namespace UnityEngine
         public static readonly List<string> log = new List<string>();
         /// <summary>Set by Application.Quit (the process goes on).</summary>
         public static bool quitRequested;
+        /// <summary>What Application.platform reports; Reset sets it back to Android.</summary>
+        public static RuntimePlatform platform = RuntimePlatform.Android;
 
         internal static readonly List<GameObject> objects = new List<GameObject>();
         internal static readonly List<MonoBehaviour> behaviours = new List<MonoBehaviour>();
@@ -50,6 +52,7 @@ namespace UnityEngine
             pendingLevel = asyncLevel = click = null;
             asyncLoad = null;
             quitRequested = false;
+            platform = RuntimePlatform.Android;
             Input.Clear();
             Time.Reset();
             frameSeconds = 1f / 60f;
