@@ -63,6 +63,8 @@ namespace UnityEngine
             RenderTexture.active = null;
             AudioListener.volume = 1f;
             AndroidJavaObject.calls.Clear();
+            AndroidJavaObject.answers.Clear();
+            AndroidJavaObject.proxies.Clear();
             lock (log) log.Clear();
             dataPath = persistentDataPath;
             if (dataPath != null) Directory.CreateDirectory(dataPath);
