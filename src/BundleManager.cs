@@ -300,7 +300,7 @@ public class BundleManager :MonoBehaviour {
         }
         else if(!File.Exists(fullPath) && Directory.GetFiles(dirPath, "*" + name+"*.unity3d").Length>0)
         {
-            string[] filePaths = Directory.GetFiles(dirPath, "*"+name+"*.unity3d");
+            string[] filePaths = Directory.GetFiles(dirPath, "*"+name+"*.unity3d").OrderBy(n => n).ToArray();
 
             ParseFile[] levels = new ParseFile[filePaths.Length];
 
