@@ -22,7 +22,10 @@ public class ToolsAndServicesTests : HostTest
 			GameObject go = new GameObject("Crash");
 			go.AddComponent<CrashLogger>();
 			go.AddComponent<CrashCreator>();
+			go.AddComponent<TestExceptionThrow>();
 			Host.ClickButton("Crash");
+			Host.RunFrame();
+			Host.ClickButton("Throw Exception");
 			Host.RunFrame();
 			Thread thread = new Thread(() => { throw new InvalidOperationException("thread crash"); });
 			thread.Start();
@@ -62,12 +65,14 @@ public class ToolsAndServicesTests : HostTest
 			child.WaitForExit();
 			Assert.NotEqual(0, child.ExitCode);
 		}
-		// The click's exception was caught and logged by the loop, as Unity does; only the thread's was stored.
+		// The clicks' exceptions were caught and logged by the loop, as Unity does; only the thread's was stored.
 		Assert.Contains("Exception: NullReferenceException", output);
+		Assert.Contains("Exception: Exception: Unhandled Exception yoyoyo!", output);
 		Host.Reset(dataPath);
 		Dictionary<string, object> crash = (Dictionary<string, object>)MiniJSONFenretec.jsonDecode(PlayerPrefs.GetString("ManagedCodeCrashLogs"));
 		Assert.Contains("InvalidOperationException: thread crash", (string)crash["CrashLog"]);
 		Assert.DoesNotContain("NullReference", (string)crash["CrashLog"]);
+		Assert.DoesNotContain("yoyoyo", (string)crash["CrashLog"]);
 		Assert.Equal("Ann", crash["Player"]);
 		Assert.Equal(CurrentBundleVersion.version, crash["Build"]);
 		Assert.Equal(SystemInfo.deviceModel, crash["Device"]);
