@@ -37,12 +37,16 @@ public class PlayerController : MonoBehaviour
 		get { return ((Stances)PlayerManager.stance).ToString().ToUpper(); }
 	}
 
+	/// <summary>
+	/// The skater is kept across level loads, as HouseKeeping's are (each is a root of its own).
+	/// </summary>
 	void Awake()
 	{
 		if (Instance == null)
 		{
 			Instance = this;
 		}
+		DontDestroyOnLoad(transform.root.gameObject);
 	}
 
 	/// <summary>
