@@ -1,9 +1,4 @@
-using System;
-using System.Collections;
 using System.Collections.Generic;
-using System.IO;
-using System.Text;
-using System.Text.Encodings.Web;
 using System.Text.Json;
 
 /// <summary>
@@ -13,16 +8,12 @@ using System.Text.Json;
 /// </summary>
 public static class MiniJSONFenretec
 {
+	/// <summary>
+	/// Written by the game's other MiniJSON copy, which encodes the same shapes.
+	/// </summary>
 	public static string jsonEncode(object json)
 	{
-		using (MemoryStream stream = new MemoryStream())
-		{
-			using (Utf8JsonWriter writer = new Utf8JsonWriter(stream, new JsonWriterOptions { Encoder = JavaScriptEncoder.UnsafeRelaxedJsonEscaping }))
-			{
-				WriteValue(writer, json);
-			}
-			return Encoding.UTF8.GetString(stream.ToArray());
-		}
+		return MiniJSONJoey.Json.Serialize(json);
 	}
 
 	public static object jsonDecode(string json)
@@ -77,61 +68,6 @@ public static class MiniJSONFenretec
 				return false;
 			default:
 				return null;
-		}
-	}
-
-	static void WriteValue(Utf8JsonWriter writer, object value)
-	{
-		if (value == null)
-		{
-			writer.WriteNullValue();
-		}
-		else if (value is string || value is char)
-		{
-			writer.WriteStringValue(value.ToString());
-		}
-		else if (value is bool)
-		{
-			writer.WriteBooleanValue((bool)value);
-		}
-		else if (value is IDictionary)
-		{
-			writer.WriteStartObject();
-			foreach (DictionaryEntry entry in (IDictionary)value)
-			{
-				writer.WritePropertyName(entry.Key.ToString());
-				WriteValue(writer, entry.Value);
-			}
-			writer.WriteEndObject();
-		}
-		else if (value is IEnumerable)
-		{
-			writer.WriteStartArray();
-			foreach (object item in (IEnumerable)value)
-			{
-				WriteValue(writer, item);
-			}
-			writer.WriteEndArray();
-		}
-		else if (value is float)
-		{
-			writer.WriteNumberValue((float)value);
-		}
-		else if (value is double || value is decimal)
-		{
-			writer.WriteNumberValue(Convert.ToDouble(value));
-		}
-		else if (value is sbyte || value is byte || value is short || value is ushort || value is int || value is uint || value is long)
-		{
-			writer.WriteNumberValue(Convert.ToInt64(value));
-		}
-		else if (value is ulong)
-		{
-			writer.WriteNumberValue((ulong)value);
-		}
-		else
-		{
-			writer.WriteStringValue(value.ToString());
 		}
 	}
 }
