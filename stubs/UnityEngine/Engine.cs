@@ -60,15 +60,9 @@ namespace UnityEngine
         public static Touch[] touches { get { return touchList.ToArray(); } }
         public static Touch GetTouch(int index) { return touchList[index]; }
         public static Vector3 mousePosition { get; internal set; }
-        public static bool GetKey(KeyCode key) { return held.Contains("k" + key); }
         public static bool GetKeyDown(KeyCode key) { return down.Contains("k" + key); }
-        public static bool GetKeyUp(KeyCode key) { return up.Contains("k" + key); }
         public static bool GetButton(string buttonName) { return held.Contains("b" + buttonName); }
         public static bool GetButtonDown(string buttonName) { return down.Contains("b" + buttonName); }
-        public static bool GetButtonUp(string buttonName) { return up.Contains("b" + buttonName); }
-        public static bool GetMouseButton(int button) { return held.Contains("m" + button); }
-        public static bool GetMouseButtonDown(int button) { return down.Contains("m" + button); }
-        public static bool GetMouseButtonUp(int button) { return up.Contains("m" + button); }
 
         internal static void Set(string id, bool on)
         {
@@ -108,7 +102,6 @@ namespace UnityEngine
     {
         /// <summary>Host.platform: a device platform (Android) unless the host says otherwise.</summary>
         public static RuntimePlatform platform { get { return Host.platform; } }
-        public static bool isEditor { get { return false; } }
         /// <summary>The folder Host.Reset gave, else $PERSISTENT_DATA_PATH, else ./PersistentData (created).</summary>
         public static string persistentDataPath { get { return Host.DataPath(); } }
         public static string loadedLevelName { get; internal set; }   // obsolete (Unity 5.3+: SceneManager)

@@ -23,7 +23,6 @@ namespace UnityEngine
         }
         public float fieldOfView { get; set; } = 60f;
         public float nearClipPlane { get; set; } = 0.3f;
-        public float farClipPlane { get; set; } = 1000f;
         public float depth { get; set; }
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
@@ -44,12 +43,6 @@ namespace UnityEngine
             position.z = nearClipPlane;
             Vector3 origin = ScreenToWorldPoint(position);
             return new Ray(origin, orthographic ? transform.forward : origin - transform.position);
-        }
-        public Vector3 WorldToScreenPoint(Vector3 position)
-        {
-            Vector3 v = Quaternion.Inverse(transform.rotation) * (position - transform.position);
-            float h = orthographic ? orthographicSize : Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad) * v.z;
-            return new Vector3((v.x / (h * aspect) + 1f) * 0.5f * Screen.width, (v.y / h + 1f) * 0.5f * Screen.height, v.z);
         }
         public void Render() { }
     }
@@ -201,9 +194,4 @@ namespace UnityEngine
     }
     public sealed class AudioLowPassFilter : Behaviour { public float cutoffFrequency { get; set; } = 5000f; }
     public sealed class AudioListener : Behaviour { public static float volume { get; set; } = 1f; }
-    public sealed class Light : Behaviour
-    {
-        public Color color { get; set; } = Color.white;
-        public float intensity { get; set; } = 1f;
-    }
 }
