@@ -17,11 +17,7 @@ public static class EventManager
 	public static event Action<bool> onRunBuiltE;
 	public static event Action<bool> onRunCopiedE;
 	public static event Action<bool> onPurchaseBoardE;
-	public static event Action<bool> onPurchaseShoesE;
 	public static event Action<int> onStarsEarnedE;
-	public static event Action onInitializationCompleteE;
-	public static event Action onSceneInitCompleteE;
-	public static event Action onUserRunSlotSelectedE;
 
 	public static void OnTrickAction(Trick trick)
 	{
@@ -87,23 +83,22 @@ public static class EventManager
 		if(onPurchaseBoardE != null) onPurchaseBoardE(true);
 	}
 
+	/// <summary>
+	/// Nothing in the game listens for the four notices below.
+	/// </summary>
 	public static void OnPurchaseShoes()
 	{
-		if(onPurchaseShoesE != null) onPurchaseShoesE(true);
 	}
 
 	public static void OnInitializationCompleteEvent()
 	{
-		if(onInitializationCompleteE != null) onInitializationCompleteE();
 	}
 
 	public static void OnSceneInitCompleteEvent()
 	{
-		if(onSceneInitCompleteE != null) onSceneInitCompleteE();
 	}
 
 	public static void OnUserRunSlotSelected()
 	{
-		if(onUserRunSlotSelectedE != null) onUserRunSlotSelectedE();
 	}
 }
