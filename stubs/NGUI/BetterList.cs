@@ -9,9 +9,6 @@ public class BetterList<T> : IEnumerable<T>
 	public int size { get { return mList.Count; } }
 	public T this[int i] { get { return mList[i]; } set { mList[i] = value; } }
 	public void Add(T item) { mList.Add(item); }
-	public bool Remove(T item) { return mList.Remove(item); }
-	public void Clear() { mList.Clear(); }
-	public T[] ToArray() { return mList.ToArray(); }
 	public IEnumerator<T> GetEnumerator() { return mList.GetEnumerator(); }
 	IEnumerator IEnumerable.GetEnumerator() { return mList.GetEnumerator(); }
 }

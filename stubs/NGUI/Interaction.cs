@@ -10,8 +10,7 @@ public class UIWidgetContainer : MonoBehaviour { }
 public class UIButtonColor : UIWidgetContainer
 {
 	public enum State { Normal = 0, Disabled = 3 }
-	public State state { get; set; }
-	public virtual void SetState(State state, bool instant) { this.state = state; }
+	public virtual void SetState(State state, bool instant) { }
 }
 
 public class UIButton : UIButtonColor
@@ -45,8 +44,6 @@ public class UIScrollView : MonoBehaviour
 	public Vector3 currentMomentum = Vector3.zero;
 	Vector3 mStart;
 	bool mStarted;
-
-	public UIPanel panel { get { return GetComponent<UIPanel>(); } }
 
 	void Start()
 	{

@@ -18,6 +18,6 @@ public class i_disk
 
 	public static long freeSpace()
 	{
-		return info(Application.persistentDataPath ?? Directory.GetCurrentDirectory(), 1);
+		return info(Application.persistentDataPath, 1);
 	}
 }

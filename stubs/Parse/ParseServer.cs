@@ -34,7 +34,7 @@ namespace Parse
 
         internal static string FilesFolder
         {
-            get { return Path.Combine(Application.persistentDataPath ?? Path.GetTempPath(), "ParseFiles"); }
+            get { return Path.Combine(Application.persistentDataPath, "ParseFiles"); }
         }
 
         internal static string NewId(int length)

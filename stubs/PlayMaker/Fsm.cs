@@ -22,7 +22,7 @@ namespace HutongGames.PlayMaker
         {
             lastEvent = fsmEventName;
             events.Add(fsmEventName);
-            Debug.Log("FSM " + (owner.gameObject != null ? owner.gameObject.name : owner.name) + ": event " + fsmEventName);
+            Debug.Log("FSM " + owner.name + ": event " + fsmEventName);
         }
     }
 

@@ -6,7 +6,6 @@ using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net.Http;
-using System.Text;
 using System.Text.Json;
 using System.Threading.Tasks;
 
@@ -17,7 +16,6 @@ namespace UnityEngine
         static double _time, _realtime;
         public static float time { get { return (float)_time; } }
         public static float deltaTime { get; private set; }
-        public static float unscaledDeltaTime { get; private set; }
         public static float fixedDeltaTime { get; set; }
         public static float realtimeSinceStartup { get { return (float)_realtime; } }
         public static float timeScale { get; set; }
@@ -25,7 +23,6 @@ namespace UnityEngine
         internal static void Advance(float seconds)
         {
             frameCount++;
-            unscaledDeltaTime = seconds;
             deltaTime = seconds * timeScale;
             _time += deltaTime;
             _realtime += seconds;
@@ -33,7 +30,7 @@ namespace UnityEngine
         internal static void Reset()
         {
             _time = _realtime = 0;
-            deltaTime = unscaledDeltaTime = 0f;
+            deltaTime = 0f;
             frameCount = 0;
             timeScale = 1f;
             fixedDeltaTime = 0.02f;
@@ -51,14 +48,13 @@ namespace UnityEngine
     }
     public enum KeyCode { Backspace = 8, Return = 13, Escape = 27, Space = 32, G = 103 }
 
-    /// <summary>Fed by Host. Down and Up states last one frame.</summary>
+    /// <summary>Fed by Host. Down states last one frame.</summary>
     public class Input
     {
         internal static List<Touch> touchList = new List<Touch>();
-        static readonly HashSet<string> held = new HashSet<string>(), down = new HashSet<string>(), up = new HashSet<string>();
+        static readonly HashSet<string> held = new HashSet<string>(), down = new HashSet<string>();
         public static int touchCount { get { return touchList.Count; } }
         public static Touch[] touches { get { return touchList.ToArray(); } }
-        public static Touch GetTouch(int index) { return touchList[index]; }
         public static Vector3 mousePosition { get; internal set; }
         public static bool GetKeyDown(KeyCode key) { return down.Contains("k" + key); }
         public static bool GetButton(string buttonName) { return held.Contains("b" + buttonName); }
@@ -68,12 +64,11 @@ namespace UnityEngine
         {
             if (on == held.Contains(id)) return;
             if (on) { held.Add(id); down.Add(id); }
-            else { held.Remove(id); up.Add(id); }
+            else held.Remove(id);
         }
         internal static void EndFrame()
         {
             down.Clear();
-            up.Clear();
             touchList = touchList.Where(t => t.phase != TouchPhase.Ended && t.phase != TouchPhase.Canceled)
                 .Select(t => new Touch { fingerId = t.fingerId, position = t.position, phase = TouchPhase.Stationary }).ToList();
         }
@@ -93,7 +88,8 @@ namespace UnityEngine
         public static float dpi { get; internal set; }
         public static bool fullScreen { get; set; }
         public static void SetResolution(int width, int height, bool fullscreen) { Screen.width = width; Screen.height = height; fullScreen = fullscreen; }
-        static Screen() { SetResolution(1280, 720, true); dpi = 320f; }
+        internal static void Reset() { SetResolution(1280, 720, true); dpi = 320f; }
+        static Screen() { Reset(); }
     }
 
     public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
@@ -214,7 +210,6 @@ namespace UnityEngine
         readonly Task<byte[]> task;
         public WWW(string url)
         {
-            this.url = url;
             Uri uri;
             bool absolute = Uri.TryCreate(url, UriKind.Absolute, out uri);
             if (absolute && (uri.Scheme == "http" || uri.Scheme == "https")) task = http.GetByteArrayAsync(uri);
@@ -222,12 +217,8 @@ namespace UnityEngine
                 try { task = Task.FromResult(File.ReadAllBytes(absolute && uri.IsFile ? uri.LocalPath : url)); }
                 catch (Exception e) { task = Task.FromException<byte[]>(e); }
         }
-        public string url { get; private set; }
         public bool isDone { get { return task.IsCompleted; } }
-        public float progress { get { return isDone ? 1f : 0f; } }
-        public string error { get { return task.IsFaulted ? task.Exception.InnerException.Message : task.IsCanceled ? "canceled" : null; } }
         public byte[] bytes { get { return task.Status == TaskStatus.RanToCompletion ? task.Result : new byte[0]; } }
-        public string text { get { return Encoding.UTF8.GetString(bytes); } }
         public AssetBundle assetBundle { get { return task.Status == TaskStatus.RanToCompletion ? new AssetBundle(task.Result) : null; } }
     }
     /// <summary>Built from raw bytes: its main asset is a TextAsset holding them.</summary>
@@ -235,15 +226,11 @@ namespace UnityEngine
     {
         internal AssetBundle(byte[] bytes) { mainAsset = new TextAsset(bytes); }
         public Object mainAsset { get; private set; }
-        public void Unload(bool unloadAllLoadedObjects) { mainAsset = null; }
     }
     public class TextAsset : Object
     {
-        public TextAsset() : this(new byte[0]) { }
-        public TextAsset(string text) : this(Encoding.UTF8.GetBytes(text)) { }
         internal TextAsset(byte[] bytes) { this.bytes = bytes; }
         public byte[] bytes { get; private set; }
-        public string text { get { return Encoding.UTF8.GetString(bytes); } }
     }
 
     public sealed class SystemInfo

@@ -56,10 +56,9 @@ namespace UnityEngine
             Input.Clear();
             Time.Reset();
             frameSeconds = 1f / 60f;
-            Screen.SetResolution(1280, 720, true);
-            Screen.dpi = 320f;
+            Screen.Reset();
             Application.Reset();
-            Random.seed = 0;
+            Random.Reset();
             RenderTexture.active = null;
             AudioListener.volume = 1f;
             AndroidJavaObject.calls.Clear();
@@ -179,8 +178,6 @@ namespace UnityEngine
         /// <summary>Clicks the GUI.Button / GUILayout.Button with this text on the next OnGUI pass.</summary>
         public static void ClickButton(string text) { click = text; }
         public static void SetScreen(int width, int height, float dpi) { Screen.SetResolution(width, height, Screen.fullScreen); Screen.dpi = dpi; }
-        /// <summary>Sends OnApplicationPause(paused) to the scripts, as when the app goes to the background.</summary>
-        public static void Pause(bool paused) { Broadcast("OnApplicationPause", paused); }
 
         internal static string DataPath()
         {

@@ -51,18 +51,12 @@ namespace UnityEngine
         public override int GetHashCode() { return RuntimeHelpers.GetHashCode(this); }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-        /// <summary>Copies a GameObject's hierarchy with its components' fields; references into the copied
-        /// hierarchy (also inside arrays and lists) point at the copies. Awake/OnEnable run on the copy.</summary>
+        /// <summary>Copies the hierarchy of a GameObject (or of a Component's GameObject, returning the copied
+        /// Component) with its components' fields; references into the copied hierarchy (also inside arrays and
+        /// lists) point at the copies. Awake/OnEnable run on the copy.</summary>
         static Object Clone(Object original, bool place, Vector3 position, Quaternion rotation)
         {
-            GameObject source = original as GameObject ?? (original as Component)?.go;
-            if (source is null)
-            {
-                Object copy = (Object)original.MemberwiseClone();
-                copy.destroyed = false;
-                copy._name = original._name + "(Clone)";
-                return copy;
-            }
+            GameObject source = original as GameObject ?? ((Component)original).go;
             Dictionary<Object, Object> map = new Dictionary<Object, Object>();
             GameObject root = CopyTree(source, null, map);
             foreach (KeyValuePair<Object, Object> pair in map)
@@ -172,7 +166,6 @@ namespace UnityEngine
             else Host.invokes.Add(new Host.Invocation { owner = this, method = methodName, time = Time.time + time, rate = repeatRate });
         }
         public void CancelInvoke() { Host.invokes.RemoveAll(i => i.owner == this); }
-        public void CancelInvoke(string methodName) { Host.invokes.RemoveAll(i => i.owner == this && i.method == methodName); }
         public static void print(object message) { Debug.Log(message); }
     }
 
@@ -196,8 +189,6 @@ namespace UnityEngine
         public float progress { get; internal set; }
         public bool isDone { get; internal set; }
     }
-
-    public enum SendMessageOptions { RequireReceiver = 0, DontRequireReceiver = 1 }
 
     public sealed class GameObject : Object
     {
@@ -228,7 +219,6 @@ namespace UnityEngine
         public bool active { get { return activeInHierarchy; } set { SetActive(value); } }   // obsolete Unity 4 API
         public Renderer renderer { get { return GetComponent<Renderer>(); } }                 // obsolete Unity 4 API
         public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }              // obsolete Unity 4 API
-        public Camera camera { get { return GetComponent<Camera>(); } }                       // obsolete Unity 4 API
 
         /// <summary>Sends OnEnable / OnDisable through the hierarchy (Awake first where it has not run);
         /// deactivation stops the coroutines and invokes of its scripts.</summary>
@@ -280,8 +270,9 @@ namespace UnityEngine
             return c;
         }
 
-        /// <summary>Calls the method on every script of an active object, with or without the argument.</summary>
-        public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
+        /// <summary>Calls the method on every script of an active object, with or without the argument; logs an error
+        /// when no script has it.</summary>
+        public void SendMessage(string methodName, object value = null)
         {
             if (!activeInHierarchy) return;
             bool received = false;
@@ -292,7 +283,7 @@ namespace UnityEngine
                 received = true;
                 Host.Call(b, m, value);
             }
-            if (!received && options == SendMessageOptions.RequireReceiver) Debug.LogError("SendMessage " + methodName + " has no receiver!");
+            if (!received) Debug.LogError("SendMessage " + methodName + " has no receiver!");
         }
 
         /// <summary>This object and its descendants, depth first as Unity lists them.</summary>
@@ -315,19 +306,6 @@ namespace UnityEngine
             g.AddComponent<MeshRenderer>();
             g.AddComponent<BoxCollider>();
             return g;
-        }
-        /// <summary>An active object by name, or by a path of names ("a/b"; "/a/b" starts at a root).</summary>
-        public static GameObject Find(string name)
-        {
-            string[] parts = name.TrimStart('/').Split(new[] { '/' }, 2);
-            foreach (GameObject g in Host.objects)
-            {
-                if (g.name != parts[0] || !g.activeInHierarchy || (name.StartsWith("/") && !(g._transform._parent is null))) continue;
-                if (parts.Length == 1) return g;
-                Transform t = g._transform.Find(parts[1]);
-                if (!(t is null) && t.go.activeInHierarchy) return t.go;
-            }
-            return null;
         }
         public static GameObject FindWithTag(string tag) { return Host.objects.FirstOrDefault(g => g.tag == tag && g.activeInHierarchy); }
         public static GameObject[] FindGameObjectsWithTag(string tag) { return Host.objects.Where(g => g.tag == tag && g.activeInHierarchy).ToArray(); }
@@ -359,11 +337,9 @@ namespace UnityEngine
         public Vector3 lossyScale { get { return _parent is null ? _localScale : Vector3.Scale(_parent.lossyScale, _localScale); } }
         public Vector3 forward { get { return rotation * Vector3.forward; } set { rotation = Quaternion.LookRotation(value); } }
         public Vector3 up { get { return rotation * Vector3.up; } set { rotation = Quaternion.FromToRotation(Vector3.up, value); } }
-        public Vector3 right { get { return rotation * Vector3.right; } set { rotation = Quaternion.FromToRotation(Vector3.right, value); } }
 
         /// <summary>Keeps the world position, rotation and scale, as Unity's setter does.</summary>
         public Transform parent { get { return _parent; } set { SetParent(value, true); } }
-        public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
             Vector3 wp = position, ws = lossyScale;
@@ -405,12 +381,6 @@ namespace UnityEngine
         static Vector3 Inverse(Vector3 s) { return new Vector3(1f / s.x, 1f / s.y, 1f / s.z); }
 
         public void Rotate(float xAngle, float yAngle, float zAngle) { _localRotation = _localRotation * Quaternion.Euler(xAngle, yAngle, zAngle); }
-        public void RotateAround(Vector3 point, Vector3 axis, float angle)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            position = point + q * (position - point);
-            rotation = q * rotation;
-        }
         /// <summary>Obsolete Unity 4 overload: turns about a world axis through the pivot, angle in radians.</summary>
         public void RotateAround(Vector3 axis, float angle) { rotation = Quaternion.AngleAxis(angle * Mathf.Rad2Deg, axis) * rotation; }
         public void LookAt(Transform target) { LookAt(target.position); }

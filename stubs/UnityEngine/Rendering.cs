@@ -51,8 +51,6 @@ namespace UnityEngine
     {
         public Vector3 point { get; set; }
         public float distance { get; set; }
-        public Collider collider { get; set; }
-        public Transform transform { get { return collider is null ? null : collider.transform; } }
     }
     public class Physics
     {
@@ -82,7 +80,7 @@ namespace UnityEngine
                     }
                     if (enter < 0f || enter > exit || (hit && enter >= hitInfo.distance)) continue;
                     hit = true;
-                    hitInfo = new RaycastHit { point = origin + dir * enter, distance = enter, collider = box };
+                    hitInfo = new RaycastHit { point = origin + dir * enter, distance = enter };
                 }
             }
             return hit;
@@ -172,25 +170,13 @@ namespace UnityEngine
             return hash;
         }
     }
-    public sealed class Animation : Behaviour
-    {
-        public bool isPlaying { get; private set; }
-        public bool Play() { return isPlaying = true; }
-        public bool Play(string animation) { return Play(); }
-        public void Stop() { isPlaying = false; }
-    }
     public sealed class AudioClip : Object { }
     public sealed class AudioSource : Behaviour
     {
         public AudioClip clip { get; set; }
         public float volume { get; set; } = 1f;
-        public float pitch { get; set; } = 1f;
-        public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool isPlaying { get; private set; }
         public void Play() { isPlaying = true; }
-        public void Pause() { isPlaying = false; }
-        public void Stop() { isPlaying = false; }
     }
     public sealed class AudioLowPassFilter : Behaviour { public float cutoffFrequency { get; set; } = 5000f; }
     public sealed class AudioListener : Behaviour { public static float volume { get; set; } = 1f; }
