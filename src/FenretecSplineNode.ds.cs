@@ -119,7 +119,7 @@ public class FenretecSplineNode {
             }
             set
             {
-                localRotation = value * Quaternion.Inverse(spline.transform.rotation);
+                localRotation = Quaternion.Inverse(spline.transform.rotation) * value;
             }
         }
 		

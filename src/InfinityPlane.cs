@@ -35,7 +35,7 @@ public class InfinityPlane : MonoBehaviour {
 		if (playerObject != null){
 			// Moves through the rigidbody, so the player needs a Rigidbody component.
 			if (playerObject.position.x > playAreaSize)
-				playerObject.rigidbody.MovePosition(new Vector3(-playerObject.position.x - playAreaSize,
+				playerObject.rigidbody.MovePosition(new Vector3(playerObject.position.x - playAreaSize,
 					playerObject.position.y,
 					playerObject.position.z));
 			
@@ -53,7 +53,7 @@ public class InfinityPlane : MonoBehaviour {
 			if (playerObject.position.z < -playAreaSize)
 				playerObject.rigidbody.MovePosition(new Vector3(playerObject.position.x,
 					playerObject.position.y,
-					-playerObject.position.z + playAreaSize));
+					playerObject.position.z + playAreaSize));
 		}
 	}
 }

@@ -167,11 +167,16 @@ public class RunManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// A public run that its cached copy did not yet hold as beaten counts as completed.
+	/// The public cache holds only public runs: the player's own run stays in its user slot. A
+	/// public run that its cached copy did not yet hold as beaten counts as completed.
 	/// </summary>
 	public void SavePublicRunToFileWithSlotNo(Run run, int slot)
 	{
-		if (run.runType == RunType.publicRun && run.hasBeenBeaten && !ReadRunFile(PublicSlotPath(slot)).hasBeenBeaten)
+		if (run.runType != RunType.publicRun)
+		{
+			return;
+		}
+		if (run.hasBeenBeaten && !ReadRunFile(PublicSlotPath(slot)).hasBeenBeaten)
 		{
 			PlayerManager.AddPublicRunCompleted(Application.loadedLevelName);
 		}

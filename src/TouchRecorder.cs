@@ -195,7 +195,7 @@ public class TouchRecorder : MonoBehaviour {
 	void SetReplayTouchesToTouchPositions() {
 
 		if (theTouches.Count > 0 && theTouches[0] != null && theTouches[0].fingerId < 2) {
-			Vector2 tempVect = new Vector2((float)theTouches[0].position.x, (float)theTouches[0].position.y);
+			Vector2 tempVect = new Vector2(theTouches[0].proportionalPosition.x*750, theTouches[0].proportionalPosition.y * 1334);
 			Vector2 converted = ConvertFromiPhone6RefSize(tempVect );
 	        UIManager.Instance.replayTouches[0].position = UICamera.ScreenToWorldPoint(new Vector3(converted.x, converted.y, UICamera.nearClipPlane));
 	        UIManager.Instance.replayTouchMats[0].SetColor("_TintColor", new Color(1,1,1,1));
@@ -204,7 +204,7 @@ public class TouchRecorder : MonoBehaviour {
 		}
         
 		if (theTouches.Count > 1 && theTouches[1] != null && theTouches[1].fingerId < 2) {
-			Vector2 tempVect = new Vector2((float)theTouches[1].position.x, (float)theTouches[1].position.y);
+			Vector2 tempVect = new Vector2(theTouches[1].proportionalPosition.x*750, theTouches[1].proportionalPosition.y * 1334);
 			Vector2 converted = ConvertFromiPhone6RefSize(tempVect );
 	        UIManager.Instance.replayTouches[1].position = UICamera.ScreenToWorldPoint(new Vector3(converted.x, converted.y, UICamera.nearClipPlane));
 	        UIManager.Instance.replayTouchMats[1].SetColor("_TintColor", new Color(1,1,1,1));

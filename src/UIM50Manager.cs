@@ -1054,7 +1054,7 @@ public class UIM50Manager : MonoBehaviour
 	
 	/// <summary>
 	/// The object id from the cloud upload is written to the saved bar's run, which is then
-	/// rewritten in both the public and the user file for that slot.
+	/// rewritten in the user file for that slot (the public cache takes only public runs).
 	/// </summary>
 	public void AffixObjectIdToRunInSlot(int slot, string objectId)
 	{

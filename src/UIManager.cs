@@ -38,6 +38,10 @@ public class UIManager : MonoBehaviour
 
 	public PlayerDetailsHeader playerDetailsHeader;
 	public UILabel starsLabel;
+	/// <summary>
+	/// The run browser's reward overlay, whose totals follow the player's stars and rounded rank.
+	/// </summary>
+	public RewardOverlay rewardOverlay;
 
 	/// <summary>
 	/// Counter, trick or message, and cleanness labels, in that order.
@@ -178,11 +182,15 @@ public class UIManager : MonoBehaviour
 	{
 		starsLabel.text = PlayerManager.stars.ToString();
 		M20Manager.currencyUI = PlayerManager.stars;
+		if (rewardOverlay != null)
+			rewardOverlay.stars = PlayerManager.stars;
 	}
 
 	public void SetPlayerEloRank()
 	{
 		playerDetailsHeader.eloRank = Mathf.RoundToInt(PlayerManager.eloRank);
+		if (rewardOverlay != null)
+			rewardOverlay.playerScore = Mathf.RoundToInt(PlayerManager.eloRank);
 	}
 
 	public void RefreshWhichFriendsAreInGames()

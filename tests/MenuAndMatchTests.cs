@@ -103,7 +103,7 @@ public class MenuAndMatchTests : HostTest
 		Assert.Equal("1 LOCKED", m30.lockedSeparatorCounterLabel.text);
 		ActivityFeedItemSerializable item = Assert.Single(feed);
 		Assert.Equal("Stoner Park", item.byLine);
-		Assert.Equal("Player.SpotUnlocked", item.name);
+		Assert.Equal("Spot Unlocked", item.name);
 		Assert.Contains(Host.log, l => l.Contains("LevelUnlock:Stoner Park"));
 		NoExceptions();
 	}

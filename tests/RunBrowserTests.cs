@@ -125,7 +125,7 @@ public class RunBrowserTests : HostTest
 		m50.runPanelStars = Label("RunStars");
 		m50.runClassLabel = Label("RunClass");
 
-		overlay = m50.rewardOverlay = Add<RewardOverlay>("RewardOverlay");
+		overlay = m50.rewardOverlay = ui.rewardOverlay = Add<RewardOverlay>("RewardOverlay");
 		overlay.rewardOverlayFSM = overlay.gameObject.AddComponent<PlayMakerFSM>();
 		overlay.starsLabel = Label("OverlayStars");
 		overlay.playerScoreLabel = Label("OverlayScore");
@@ -152,7 +152,7 @@ public class RunBrowserTests : HostTest
 
 	static Run MakeRun(string owner, int tricks, bool beaten = false)
 	{
-		Run run = new Run { ownerName = owner, stance = "GOOFY", plays = 7, winPoints = 12.4f, losePoints = 0.3f, stars = 3, eloRank = 1500f, hasBeenBeaten = beaten };
+		Run run = new Run { runType = RunType.publicRun, ownerName = owner, stance = "GOOFY", plays = 7, winPoints = 12.4f, losePoints = 0.3f, stars = 3, eloRank = 1500f, hasBeenBeaten = beaten };
 		for (int i = 0; i < tricks; i++) run.trickIds.Add("030001040000");
 		return run;
 	}
@@ -209,7 +209,7 @@ public class RunBrowserTests : HostTest
 		Assert.Equal(5, m50.currentRunPos);
 		Assert.Equal("SOMEBOD...", m50.runPanelRunCategory.text);
 		Assert.Equal("7 Plays", m50.runPanelTotalPlays.text);
-		Assert.Equal("Goofy player.stance", m50.runPanelStance.text);
+		Assert.Equal("Goofy stance", m50.runPanelStance.text);
 		Assert.Equal("Win +12 / Lose -1", m50.runPanelWinLose.text);
 		Assert.Equal("3", m50.runPanelStars.text);
 		Assert.Equal(new[] { "2", "KICKFLIP BS360" }, browserLabels.Take(2).Select(l => l.text));
@@ -253,7 +253,7 @@ public class RunBrowserTests : HostTest
 		Assert.False(m50.refreshingText.activeSelf);
 		Assert.True(Host.RunUntil(() => m50.runBrowserState == UIM50Manager.RunBrowserState.browseMode, 600));
 		Touch(m50._publicRunBars[0]);
-		Assert.Equal(new[] { "ANN", "4 Plays", "Regular player.stance", "Win +16 / Lose -16" }, new[] { m50.runPanelRunCategory, m50.runPanelTotalPlays, m50.runPanelStance, m50.runPanelWinLose }.Select(l => l.text));
+		Assert.Equal(new[] { "ANN", "4 Plays", "Regular stance", "Win +16 / Lose -16" }, new[] { m50.runPanelRunCategory, m50.runPanelTotalPlays, m50.runPanelStance, m50.runPanelWinLose }.Select(l => l.text));
 		Assert.Equal(" 3h", m50.runClassLabel.text);
 		Assert.Equal(15, m50._publicRunBars.Count);
 		Assert.True(m50._publicRunBars.Skip(1).All(b => b.isRunNullOrEmpty));
@@ -279,6 +279,7 @@ public class RunBrowserTests : HostTest
 		ParseObject saved = ParseObject.GetQuery("Run").FindAsync().Result.Single();
 		Assert.Equal(saved.ObjectId, m50._savedRunBars[2].run.objectId);
 		Assert.Equal(saved.ObjectId, Run.Deserialize(File.ReadAllText(file)).objectId);
+		Assert.False(File.Exists(Path.Combine(dataPath, Level + "_CACHED_RUN_BROWSER_RUNS_2")));
 		Assert.Equal(new object[] { Level, "GOOFY", 2, "Me" }, new[] { "levelName", "stance", "noOfTricks", "ownerName" }.Select(k => saved[k]));
 		Assert.Equal(UIM50Manager.RunBrowserState.browseMode, m50.runBrowserState);
 
@@ -317,8 +318,6 @@ public class RunBrowserTests : HostTest
 		RunManager.Instance.SavePublicRunToFileWithSlotNo(MakeRun("Bob", 2), 1);
 		BuildBars();
 		Leaderboard();
-		overlay.stars = 10;
-		overlay.playerScore = 1500;
 
 		Touch(m50._publicRunBars[0]);
 		m50.UpdatePublicRunAfterRun(true);
@@ -329,9 +328,10 @@ public class RunBrowserTests : HostTest
 		Assert.Equal("1512", board.userItem.scoreLabel.text);
 		Assert.Equal(3, overlay.rewardOverlayFSM.FsmVariables.GetFsmInt("starCounter").Value);
 		Assert.Equal(12, overlay.rewardOverlayFSM.FsmVariables.GetFsmInt("playerScoreCounter").Value);
+		Assert.Equal(new[] { "10", "1500" }, new[] { overlay.starsLabel.text, overlay.playerScoreLabel.text });
 		for (int i = 0; i < 3; i++) overlay.CountUpStars();
 		for (int i = 0; i < 12; i++) overlay.CountUpPlayerScore();
-		Assert.Equal(new[] { "10", "1500" }, new[] { overlay.starsLabel.text, overlay.playerScoreLabel.text });
+		Assert.Equal(new[] { "13", "1512" }, new[] { overlay.starsLabel.text, overlay.playerScoreLabel.text });
 		Assert.True(m50._publicRunBars[0].run.hasBeenBeaten);
 		Assert.Equal(0.4f, m50._publicRunBars[0].runBarSprite.color.a, 3);
 		Assert.True(Run.Deserialize(File.ReadAllText(Path.Combine(dataPath, Level + "_CACHED_RUN_BROWSER_RUNS_0"))).hasBeenBeaten);
@@ -343,8 +343,9 @@ public class RunBrowserTests : HostTest
 		Assert.Equal(13, PlayerManager.stars);
 		Assert.Equal(-1, overlay.rewardOverlayFSM.FsmVariables.GetFsmInt("playerScoreCounter").Value);
 		Assert.Equal(0, overlay.rewardOverlayFSM.FsmVariables.GetFsmInt("starCounter").Value);
+		Assert.Equal("1513", overlay.playerScoreLabel.text);
 		overlay.CountDownPlayerScore();
-		Assert.Equal("1500", overlay.playerScoreLabel.text);
+		Assert.Equal("1512", overlay.playerScoreLabel.text);
 		Assert.False(m50._publicRunBars[1].run.hasBeenBeaten);
 		Assert.Equal(1, PlayerManager.GetPublicRunsCompleted(Level));
 	}

@@ -169,6 +169,7 @@ public class TouchAndWorldTests : HostTest
 		rec.StartRecording();
 		Host.SetTouches(T(0, 640, 360, TouchPhase.Began), T(5, 100, 100, TouchPhase.Began));
 		Host.RunFrame();
+		AssertMarker(0, 640, 360, 1);
 		rec.StoreCrumbAtTime(0);
 		Host.SetTouches(T(0, 1280, 720, TouchPhase.Moved));
 		Host.RunFrame();
@@ -268,7 +269,7 @@ public class TouchAndWorldTests : HostTest
 		player.tag = "Player";
 		player.AddComponent<Rigidbody>();
 		player.AddComponent<SetInertiaTensor>();
-		player.transform.position = new Vector3(-12, 1, 13);
+		player.transform.position = new Vector3(12, 1, -13);
 		InfinityPlane plane = new GameObject("Plane").AddComponent<InfinityPlane>();
 		plane.playAreaSize = 10;
 		plane.lowQualMaterial = new Material();
@@ -295,11 +296,14 @@ public class TouchAndWorldTests : HostTest
 		doomed.AddComponent<DestroyThisSoon>();
 		Host.RunFrame();
 		Assert.Same(player.transform, plane.playerObject);
-		Assert.Equal(new Vector3(-2, 1, 3), player.transform.position);
+		Assert.Equal(new Vector3(2, 1, -3), player.transform.position);
 		Assert.Equal(new Vector3(0, 2, -3), marker.markerPos);
 		Assert.True((marker.transform.forward - new Vector3(0, 3, 3).normalized).magnitude < 1e-4f);
 		Assert.True((sprite.transform.forward - Vector3.right).magnitude < 1e-4f);
 		Assert.True(doomed == null);
+		player.transform.position = new Vector3(-12, 1, 13);
+		Host.RunFrame();
+		Assert.Equal(new Vector3(-2, 1, 3), player.transform.position);
 
 		GameObject rail = new GameObject("Rail");
 		new GameObject("Env") { tag = "Environment" }.AddComponent<RailPointer>().theRail = rail;
@@ -317,5 +321,7 @@ public class TouchAndWorldTests : HostTest
 		spline.transform.rotation = Quaternion.Euler(0, 90, 0);
 		Assert.Equal(new Vector3(21, 2, 0), node.Position);
 		Assert.True((node.Rotation * Vector3.forward - Vector3.back).magnitude < 1e-4f);
+		node.Rotation = Quaternion.Euler(20, 0, 0);
+		Assert.True((node.Rotation * Vector3.forward - Quaternion.Euler(20, 0, 0) * Vector3.forward).magnitude < 1e-4f);
 	}
 }

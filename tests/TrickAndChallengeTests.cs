@@ -228,7 +228,7 @@ public class TrickAndChallengeTests : HostTest
 		Assert.Equal("5", s.ui.starsLabel.text);
 		Assert.Equal("5", s.ui.M20Manager.gearTabBalance.savingsLabel.text);
 		ActivityFeedItemSerializable item = Assert.Single(feed.serializableItemList);
-		Assert.Equal("Player.ChallengeComplete", item.name);
+		Assert.Equal("Challenge Complete", item.name);
 		Assert.Equal("Save a run", item.byLine);
 
 		s.challenges.Initialize();
