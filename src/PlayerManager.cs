@@ -13,10 +13,18 @@ public static class PlayerManager
 		set { PlayerPrefs.SetInt("Tutorial_Complete", value); }
 	}
 
+	/// <summary>
+	/// A rise in stars is raised as stars earned.
+	/// </summary>
 	public static int stars
 	{
 		get { return PlayerPrefs.GetInt("stars"); }
-		set { PlayerPrefs.SetInt("stars", value); }
+		set
+		{
+			int earned = value - stars;
+			PlayerPrefs.SetInt("stars", value);
+			if (earned > 0) EventManager.OnStarsEarned(earned);
+		}
 	}
 
 	public static float eloRank

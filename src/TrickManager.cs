@@ -9,25 +9,22 @@ public class TrickManager : MonoBehaviour
 	public TrickListManager gamePlayTrickListManager;
 	public TrickListManager runBrowserTrickListManager;
 
-	private bool _isInitialized;
-
 	/// <summary>
-	/// The lists build their icons once; each later level load only empties them.
+	/// Each level load empties both lists.
 	/// </summary>
 	public void Initialize()
 	{
-		if(!_isInitialized)
-		{
-			gamePlayTrickListManager.Initialize();
-			runBrowserTrickListManager.Initialize();
-		}
-		else
-		{
-			gamePlayTrickListManager.SetRunForward();
-			runBrowserTrickListManager.SetRunForward();
-		}
+		gamePlayTrickListManager.SetRunForward();
+		runBrowserTrickListManager.SetRunForward();
+	}
 
-		_isInitialized = true;
+	/// <summary>
+	/// The lists build their icons once, before the first level load.
+	/// </summary>
+	void Start()
+	{
+		gamePlayTrickListManager.Initialize();
+		runBrowserTrickListManager.Initialize();
 	}
 
 	void Awake()

@@ -15,11 +15,13 @@ public class TutorialManager : MonoBehaviour
 	private GameObject[] _shownAnimations = new GameObject[0];
 
 	/// <summary>
-	/// Runs at each level load: in a level with tutorial steps the tutorial starts until it is
-	/// complete; otherwise challenges are in free play.
+	/// Runs at each level load: the challenges, the tutorial's steps among them, take their events;
+	/// in a level with tutorial steps the tutorial starts until it is complete; otherwise challenges
+	/// are in free play.
 	/// </summary>
 	public void Initialize()
 	{
+		UIManager.Instance.M12Manager.Initialize();
 		skipTutorialButton.active = false;
 
 		if(PlayerManager.tutorialComplete != 1 && tutorialPanels.Length > 0)

@@ -144,6 +144,7 @@ public static class Boot
 		houseKeeping.stackedAnim = Node(components, "StackedAnim").transform;
 		foreach (System.Type manager in new[] { typeof(DHTools), typeof(QualityManager), typeof(PlayerPrefsManager), typeof(RunManager), typeof(TrickManager) })
 			components.gameObject.AddComponent(manager);
+		Add<AchievementManager>(components, "AchievementManager").challengeBasedAchievements = new AchievementManager.ChallengeBasedAchievement[0];
 		components.gameObject.AddComponent<GameManager>().characterComponents = new[] { player.Find("Skater").gameObject, player.Find("Skateboard").gameObject };
 
 		AudioManager audio = Add<AudioManager>(components, "AudioManager");
@@ -239,7 +240,8 @@ public static class Boot
 		return ui;
 	}
 
-	/// <summary>The challenges page; its skills category holds the tutorial's steps.</summary>
+	/// <summary>The challenges page: its skills category holds the tutorial's steps, its challenges category the
+	/// saved-run challenge.</summary>
 	static ChallengesManager BuildChallenges(Transform page, Transform components)
 	{
 		ChallengesManager challenges = Add<ChallengesManager>(page, "Challenges");
@@ -251,25 +253,37 @@ public static class Boot
 		skills.gameObject.AddComponent<UITable>();
 		SkillsPanel[] steps = new[] { ChallengeEvent.pushOff, ChallengeEvent.brake, ChallengeEvent.turn45Deg }.Select(e => TutorialStep(skills.transform, e)).ToArray();
 		skills.panels = steps;
-		challenges.challengeCategories = new[] { skills };
+		ChallengeCategory daily = Add<ChallengeCategory>(challenges.transform, "Challenges");
+		daily.gameObject.AddComponent<UITable>();
+		ChallengesPanel saveRun = Challenge<ChallengesPanel>(daily.transform, ChallengeEvent.saveRun, 15);
+		saveRun.activityFeedItemOnComplete = true;
+		saveRun.completionByline = "Save a run";
+		daily.panels = new[] { saveRun };
+		challenges.challengeCategories = new[] { skills, daily };
 		TutorialManager tutorial = Add<TutorialManager>(components, "TutorialManager");
 		tutorial.skipTutorialButton = Node(page, "SkipTutorialButton");
 		tutorial.tutorialPanels = steps;
 		return challenges;
 	}
 
-	static SkillsPanel TutorialStep(Transform parent, ChallengeEvent step)
+	static T Challenge<T>(Transform parent, ChallengeEvent challengeEvent, int reward) where T : ChallengesPanel
 	{
-		SkillsPanel panel = Add<SkillsPanel>(parent, step.ToString());
-		panel.action = RunEvent.PlayerAction.skill;
-		panel.challengeEvent = step;
-		panel.instructionsMessage = "Tutorial." + step;
-		panel.completionReward = 5;
-		panel.dots = Enumerable.Range(0, 3).Select(i => Add<UISprite>(panel.transform, "Dot" + i)).ToArray();
-		panel.tutorialAnimations = new GameObject[0];
+		T panel = Add<T>(parent, challengeEvent.ToString());
+		panel.challengeEvent = challengeEvent;
+		panel.completionReward = reward;
 		panel.completedUI = Node(panel.transform, "Completed");
 		panel.notCompletedUI = Node(panel.transform, "NotCompleted");
 		panel.completionRewardLabel = Add<UILabel>(panel.transform, "Reward");
+		return panel;
+	}
+
+	static SkillsPanel TutorialStep(Transform parent, ChallengeEvent step)
+	{
+		SkillsPanel panel = Challenge<SkillsPanel>(parent, step, 5);
+		panel.action = RunEvent.PlayerAction.skill;
+		panel.instructionsMessage = "Tutorial." + step;
+		panel.dots = Enumerable.Range(0, 3).Select(i => Add<UISprite>(panel.transform, "Dot" + i)).ToArray();
+		panel.tutorialAnimations = new GameObject[0];
 		return panel;
 	}
 

@@ -5,7 +5,8 @@ using Parse;
 using UnityEngine;
 using Xunit;
 
-// J1 (open the game and load the first level) and J2 (switch level), through the first scene the start builds.
+// J1 (open the game and load the first level), J2 (switch level), and J9 to J11 (challenges, the tutorial and
+// achievements from the start), through the first scene the start builds.
 public class BootTests : HostTest
 {
 	readonly List<int> shown = new List<int>();
@@ -127,5 +128,44 @@ public class BootTests : HostTest
 		Assert.Equal("LovePark_Final", Application.loadedLevelName);
 		Assert.Null(ParseUser.CurrentUser);
 		Assert.Equal(100, shown.Last());
+	}
+
+	[Fact]
+	public void J10_FromTheStartTheFirstStepStaysShownAndSkillEventsRunTheTutorialToFreePlay()
+	{
+		Open();
+		Host.RunFrames(5);
+		Assert.Equal("Tutorial.pushOff", UIManager.Instance.displayLabels[1].text);
+		foreach (ChallengeEvent step in new[] { ChallengeEvent.pushOff, ChallengeEvent.brake, ChallengeEvent.turn45Deg })
+		{
+			Assert.Equal(step, TutorialManager.Instance.currentTutorial.challengeEvent);
+			for (int i = 0; i < 3; i++) EventManager.OnSkillAction(new BasicSkillsTrick(step));
+			Assert.Equal(3, PlayerPrefs.GetInt("skill_" + step));
+		}
+		Assert.Equal(1, PlayerManager.tutorialComplete);
+		Assert.False(UIManager.Instance.M12Manager.isInTutorial);
+		Assert.Equal(15, PlayerManager.stars);
+	}
+
+	[Fact]
+	public void J9_J11_FromTheStartAChallengePaysPostsItsFeedItemAndCrossingAHundredStarsUnlocksGetBucksOnce()
+	{
+		PlayerManager.tutorialComplete = 1;
+		PlayerManager.lastPlayedLevel = "StonerPlaza_Final";
+		PlayerManager.stars = 90;
+		List<ActivityFeedItemSerializable> posted = new List<ActivityFeedItemSerializable>();
+		EventManager.onActivityFeedActionE += posted.Add;
+		Open();
+		UILabel count = UIManager.Instance.M12Manager.playerScreenChallengesCompleteLabel;
+		Assert.Equal("0/4", count.text);
+		EventManager.OnChallengeAction(ChallengeEvent.saveRun);
+		EventManager.onActivityFeedActionE -= posted.Add;
+		Assert.Equal(1, PlayerPrefs.GetInt("Challenge_saveRun"));
+		Assert.Equal("1/4", count.text);
+		Assert.Equal("105", UIManager.Instance.starsLabel.text);
+		Assert.Equal(new[] { "Challenge Complete", "Save a run" }, new[] { Assert.Single(posted).name, posted[0].byLine });
+		EventManager.OnChallengeAction(ChallengeEvent.pushOff);
+		Assert.Equal(110, PlayerManager.stars);
+		Assert.Single(Host.log, l => l.StartsWith("PlayGameServices.unlockAchievement ACHIEVEMENT_ID_GET_BUCKS "));
 	}
 }

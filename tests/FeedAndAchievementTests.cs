@@ -138,7 +138,6 @@ public class FeedAndAchievementTests : HostTest
 		for (int i = 0; i < 3; i++)
 		{
 			PlayerManager.stars += 4;
-			EventManager.OnStarsEarned(4);
 			Assert.Equal(i < 1 ? 0 : 1, Unlocks("ACHIEVEMENT_ID_GET_BUCKS"));
 		}
 		for (int i = 1; i <= 25; i++)

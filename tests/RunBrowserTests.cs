@@ -79,8 +79,8 @@ public class RunBrowserTests : HostTest
 		trickList.slotPosArray = new Transform[0];
 		trickList.atlas = trickList.gameObject.AddComponent<UIAtlas>();
 		trickList.trickLabelFSM = trickList.gameObject.AddComponent<PlayMakerFSM>();
-		Add<TrickManager>("TrickManager").runBrowserTrickListManager = trickList;
-		trickList.Initialize();
+		TrickManager trickManager = Add<TrickManager>("TrickManager");
+		trickManager.gamePlayTrickListManager = trickManager.runBrowserTrickListManager = trickList;
 
 		Add<UIRoot>("UIRoot").tag = "UIRoot";
 		m50 = Add<UIM50Manager>("M50");
@@ -146,7 +146,7 @@ public class RunBrowserTests : HostTest
 		PlayerPrefs.SetString("userName", "me");
 		Host.RegisterScene(Level, BuildScene);
 		Application.LoadLevel(Level);
-		Host.RunFrames(2);
+		Host.RunFrames(3);
 		UIManager.Instance.Initialize();
 	}
 

@@ -240,7 +240,6 @@ public class TrickAndChallengeTests : HostTest
 	public void TheTutorialGivesEachStepItsEventsStoresRepsAndEndsInFreePlay()
 	{
 		TrickScene s = TrickScene.Build();
-		s.challenges.Initialize();
 		Host.RunFrames(2);
 		s.pushOff.isSkippable = true;
 		s.tutorial.tutorialPanels = new[] { s.pushOff, s.fs180 };
