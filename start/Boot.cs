@@ -1,20 +1,21 @@
 // Not part of the game: does Unity's part at the game's start. It registers the scenes by name (the first scene,
-// Loading_Final, then the levels), the prefabs the boot path loads (the gear) and the loading-screen pictures, and
-// builds each scene's objects with the fields its scene file would set. Art is blank: empty objects, blank
-// textures, materials and meshes.
+// Analytics_Final, then Loading_Final, then the levels), the prefabs the boot path loads (the gear) and the
+// loading-screen pictures, and builds each scene's objects with the fields its scene file would set. Art is blank:
+// empty objects, blank textures, materials and meshes.
 using System.Linq;
 using UnityEngine;
 
 public static class Boot
 {
-	public const string firstScene = "Loading_Final";
+	public const string firstScene = "Analytics_Final";
 
 	/// <summary>Sets a phone's portrait screen, registers the scenes and assets; the first scene loads at the end of
 	/// the next frame.</summary>
 	public static void Open()
 	{
 		Host.SetScreen(640, 1136, 326f);
-		Host.RegisterScene(firstScene, BuildFirstScene);
+		Host.RegisterScene(firstScene, BuildServicesScene);
+		Host.RegisterScene("Loading_Final", BuildLoadingScene);
 		foreach (string level in UIM30MenuManager.levelNames)
 		{
 			Host.RegisterScene(level, BuildLevel);
@@ -112,9 +113,20 @@ public static class Boot
 		Add<mset.Sky>(level.transform, "SkyBox", "SkyBox");
 	}
 
-	/// <summary>The loading screen and cloud, the dispatcher, the skater ("PlayerController") and the managers with
-	/// the UI ("SceneComponents"); each root is kept across level loads by its own scripts.</summary>
-	static void BuildFirstScene()
+	/// <summary>The app's first scene: the services start (blank keys), then it goes on to the loading scene.</summary>
+	static void BuildServicesScene()
+	{
+		GameObject services = new GameObject("Services");
+		services.AddComponent<StartUp>();
+		services.AddComponent<FlurryInit>();
+		services.AddComponent<MixPanelInitialiser>();
+		services.AddComponent<FirstSceneLoader>();
+	}
+
+	/// <summary>The loading screen (with its first-launch intro) and cloud, the dispatcher, the skater
+	/// ("PlayerController") and the managers with the UI ("SceneComponents"); each root is kept across level loads by
+	/// its own scripts.</summary>
+	static void BuildLoadingScene()
 	{
 		Transform loading = Root("LoadingScreen");
 		LoadingScreenManager loadingScreen = loading.gameObject.AddComponent<LoadingScreenManager>();
@@ -129,6 +141,18 @@ public static class Boot
 		loadingScreen.skaterBannerLoadingPercentage4_3 = percentages[5];
 		loadingScreen.blurRenderTex = new RenderTexture(640, 1136, 0);
 		loadingScreen.blurUnderlayRenderTex = new RenderTexture(640, 1136, 0);
+		loadingScreen.blurSourceTexture16_9 = Add<UITexture>(loading, "BlurSource16_9");
+		loadingScreen.blurSourceTexture3_2 = Add<UITexture>(loading, "BlurSource3_2");
+		loadingScreen.blurSourceTexture4_3 = Add<UITexture>(loading, "BlurSource4_3");
+		loadingScreen.blurEffectsCamera = Add<Camera>(loading, "BlurEffectsCamera").gameObject;
+		loadingScreen.blurEffectsCamera.AddComponent<BlurEffect2>();
+		loadingScreen.blurEffectsCamera.AddComponent<BlurEffect2>();
+		loadingScreen.skaterBannerCamera = Add<BlurEffect2>(loading, "SkaterBannerCamera");
+		loadingScreen.skaterBanner = Add<UIPanel>(loading, "SkaterBanner");
+		loadingScreen.levelBlurSource = Add<UIPanel>(loading, "LevelBlurSource");
+		loadingScreen.skateBannedBlurTweenAlpha = Tween<UIPanel>(loading, "SkaterBannerBlur");
+		loadingScreen.loadingPercentageTweenAlpha = Tween<UIPanel>(loading, "PercentageFade");
+		loadingScreen.levelBlurTweenAlpha = Tween<UIPanel>(loading, "LevelBlur");
 		loading.gameObject.SetActive(true);
 
 		Root("Dispatcher").gameObject.AddComponent<Dispatcher>().gameObject.SetActive(true);
@@ -216,11 +240,13 @@ public static class Boot
 		ui.menuFSM = menu.gameObject.AddComponent<PlayMakerFSM>();
 		MenuHeaderTabManager tabs = ui.menuHeaderTabManager = menu.gameObject.AddComponent<MenuHeaderTabManager>();
 		tabs.blurTweener = Tween<UITexture>(menu, "TabBlur");
+		tabs.blurTweener.onFinished.Add(new EventDelegate(tabs, "TabInitFinished"));
 		tabs.blurBackground = Node(menu, "BlurBackground").transform;
 		GameObject[] pages = Enumerable.Range(0, 5).Select(i => Node(menu, "Page" + i)).ToArray();
 		for (int i = 1; i < pages.Length; i++) pages[i].SetActive(false);
 		tabs.toggledTransforms = pages.Select(p => p.transform).ToArray();
 		tabs.uiToggleTabs = Enumerable.Range(0, 5).Select(i => Add<UIToggle>(menu, "Tab" + i)).ToArray();
+		foreach (UIToggle toggle in tabs.uiToggleTabs) toggle.group = 1;
 		tabs.uiToggleTabs[0].value = true;
 		houseKeeping.menuToggleContent = pages;
 		houseKeeping.savedMenuToggleContentStates = new bool[pages.Length];

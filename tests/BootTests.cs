@@ -5,15 +5,22 @@ using Parse;
 using UnityEngine;
 using Xunit;
 
-// J1 (open the game and load the first level), J2 (switch level), and J9 to J11 (challenges, the tutorial and
-// achievements from the start), through the first scene the start builds.
+// J1 (open the game and load the first level), J2 (switch level), J9 to J11 and J19 (challenges, the tutorial and
+// achievements, menu tabs from the start), through the first scene the start builds.
 public class BootTests : HostTest
 {
 	readonly List<int> shown = new List<int>();
 
+	/// <summary>Opens the game as a new process would: the services' state starts empty.</summary>
+	static void Launch()
+	{
+		Mixpanel.SuperProperties.Clear();
+		Boot.Open();
+	}
+
 	void Open()
 	{
-		Boot.Open();
+		Launch();
 		Load();
 	}
 
@@ -53,6 +60,8 @@ public class BootTests : HostTest
 		Assert.Equal(PlayerPrefs.GetString("userName"), user.Username);
 		Assert.Equal(LoginCookieManager.previousLoggedInObjectId, user.ObjectId);
 		Assert.Contains("CloudManager: signed up as " + user.Username, Host.log);
+		foreach (string started in new[] { "AppsFlyer.init", "FlurryAgent.onStartSession", "Mixpanel.SendEvent App opened", "LoadNewSceneCoroutine after thisIsFirstLoadedScene" })
+			Assert.Single(Host.log, l => l.StartsWith(started));
 
 		Host.RunFrames(120);
 		Assert.Equal(1, FadeOuts);
@@ -97,6 +106,8 @@ public class BootTests : HostTest
 		Assert.Equal(0, PlayerManager.tutorialComplete);
 		Assert.Equal(new[] { 0, 100 }, new[] { shown[0], shown.Last() });
 		Assert.Equal(2, FadeOuts);
+		Assert.Single(Host.log, l => l.StartsWith("LoadNewSceneCoroutine after thisIsFirstLoadedScene"));
+		Assert.Single(Host.log, l => l.StartsWith("LoadNewSceneCoroutine after UIManager.Instance!=null"));
 
 		Click("Tutorial_Final");
 		Click("StonerPlaza_Final");
@@ -121,8 +132,8 @@ public class BootTests : HostTest
 		ParseServer.Reset();
 		PlayerManager.tutorialComplete = 1;
 		PlayerManager.lastPlayedLevel = "LovePark_Final";
-		Boot.Open();
-		Host.RunFrame();
+		Launch();
+		Host.RunFrames(2);
 		CloudManager.Instance.cloudFeaturesEnabled = false;
 		Load();
 		Assert.Equal("LovePark_Final", Application.loadedLevelName);
@@ -167,5 +178,23 @@ public class BootTests : HostTest
 		EventManager.OnChallengeAction(ChallengeEvent.pushOff);
 		Assert.Equal(110, PlayerManager.stars);
 		Assert.Single(Host.log, l => l.StartsWith("PlayGameServices.unlockAchievement ACHIEVEMENT_ID_GET_BUCKS "));
+	}
+
+	[Fact]
+	public void J19_FromTheStartATabPressShowsItsPageAfterTheFadeWithOnlyItsToggleOn()
+	{
+		Open();
+		MenuHeaderTabManager tabs = UIManager.Instance.menuHeaderTabManager;
+		foreach (int tab in new[] { 1, 2, 4 })
+		{
+			tabs.CheckTab(tab);
+			Assert.True(Host.RunUntil(() => tabs.currentTab == tab && !tabs.blurTweener.enabled, 600));
+			Assert.Equal(Enumerable.Range(0, 5).Select(i => i == tab), tabs.uiToggleTabs.Select(t => t.value));
+			Assert.Equal(Enumerable.Range(0, 5).Select(i => i == tab), tabs.toggledTransforms.Select(t => t.gameObject.activeSelf));
+			if (tab != 1) continue;
+			tabs.ShowRoomInitFinished();
+			Host.RunUntil(() => !tabs.blurTweener.enabled, 600);
+		}
+		Assert.Equal("LeaveShowroom", UIManager.Instance.M20Manager.thisFSM.Fsm.lastEvent);
 	}
 }

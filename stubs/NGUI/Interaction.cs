@@ -30,7 +30,23 @@ public class UIButton : UIButtonColor
 	}
 }
 
-public class UIToggle : UIWidgetContainer { public bool value { get; set; } }
+/// <summary>Toggles of one group (0 is none) are exclusive: setting one on turns the group's other active toggles off.</summary>
+public class UIToggle : UIWidgetContainer
+{
+	public int group;
+	bool mValue;
+
+	public bool value
+	{
+		get { return mValue; }
+		set
+		{
+			if (value && group != 0)
+				foreach (UIToggle other in FindObjectsOfType(typeof(UIToggle))) if (other.group == group) other.mValue = false;
+			mValue = value;
+		}
+	}
+}
 
 public class UISlider : UIWidgetContainer
 {
