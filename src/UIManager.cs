@@ -188,9 +188,10 @@ public class UIManager : MonoBehaviour
 
 	public void SetPlayerEloRank()
 	{
-		playerDetailsHeader.eloRank = Mathf.RoundToInt(PlayerManager.eloRank);
+		int eloRank = Mathf.RoundToInt(PlayerManager.eloRank);
+		playerDetailsHeader.eloRank = eloRank;
 		if (rewardOverlay != null)
-			rewardOverlay.playerScore = Mathf.RoundToInt(PlayerManager.eloRank);
+			rewardOverlay.playerScore = eloRank;
 	}
 
 	public void RefreshWhichFriendsAreInGames()
