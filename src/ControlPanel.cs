@@ -43,15 +43,21 @@ public class ControlPanel : MonoBehaviour {
 		{
 		  Debug.Log("done 1");
 		  
-		  // t.Result throws if the first call failed. The second count runs only after the first
-		  // count completes.
-		  Debug.Log("Untested runs:" + t.Result);
+		  // A failed count logs its error. The second count runs only after the first count
+		  // completes.
+		  if (t.IsFaulted)
+		    Debug.Log("Untested runs error: " + t.Exception.InnerException.Message);
+		  else
+		    Debug.Log("Untested runs:" + t.Result);
 		  
 		   ParseCloud.CallFunctionAsync<object>("countTestedRuns", new Dictionary<string, object>()).ContinueWith(u =>
 			{
 			  Debug.Log("done 2");
 			  
-			  Debug.Log("Tested runs:" + u.Result);
+			  if (u.IsFaulted)
+			    Debug.Log("Tested runs error: " + u.Exception.InnerException.Message);
+			  else
+			    Debug.Log("Tested runs:" + u.Result);
 			});
 		});
 		}

@@ -8,7 +8,7 @@ public class FlurryInit : MonoBehaviour {
 	// Use this for initialization
 	void Awake () {
 		// No analytics session is started in the editor.
-		if(Application.platform != RuntimePlatform.OSXEditor){
+		if(!Application.isEditor){
 
 			// Any non-empty override key wins on every platform, not only on Android.
 			if(!string.IsNullOrEmpty(flurryAndroidOverridingKey)){

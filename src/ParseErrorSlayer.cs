@@ -335,7 +335,7 @@ public class ParseErrorSlayer : MonoBehaviour
         // the call faulted or not.
         ParseCloud.CallFunctionAsync<string>("registerADevice", dictionary).ContinueWith(t1 =>
         {
-            Debug.Log("Registered for push ");
+            Debug.Log("Registered for push task faulted:" + t1.IsFaulted);
         });
     }
 
@@ -363,7 +363,7 @@ public class ParseErrorSlayer : MonoBehaviour
         });
         // obj is set inside the continuation, and it is read only after the task has completed.
         while (!queryTask.IsCompleted) { yield return null; }
-        Debug.Log("run plays retrieved " + (obj == null));
+        Debug.Log("run plays retrieved " + (obj == null) + " task faulted:" + queryTask.IsFaulted);
         if (obj != null)
         {
             var objList = obj.ToList();
@@ -391,7 +391,11 @@ public class ParseErrorSlayer : MonoBehaviour
     IEnumerator CurrentUserSaveCo()
     {
         Debug.Log("saving current user");
-        // Requires a logged-in user, because CurrentUser is dereferenced without a null check.
+        if (ParseUser.CurrentUser == null)
+        {
+            Debug.Log("no current user!");
+            yield break;
+        }
         ParseUser.CurrentUser["boardSelection"] = "yoyo2";
         yield return null;
 
@@ -493,7 +497,7 @@ public class ParseErrorSlayer : MonoBehaviour
         IEnumerable<ParseUser> results = null;
         var queryTask = query.FindAsync().ContinueWith(t =>
         {
-
+            results = t.Result;
         });
         while (!queryTask.IsCompleted)
         {

@@ -23,7 +23,10 @@ public class ParseProxyObject{
 	/// </summary>
 	public ParseProxyObject(ParseObject theObject){
 		foreach(string key in theObject.Keys){
-			// Throws if a stored value is null, because GetType is called on it.
+			// A null value has no type to copy, so it is dropped like the other types.
+			if(theObject[key] == null){
+				continue;
+			}
 			Type theType = theObject[key].GetType();
 			
 			if(theType == typeof(byte[]) || theType == typeof(string) || theType == typeof(int) || theType == typeof(bool)){

@@ -55,8 +55,8 @@ public class ParseTest : MonoBehaviour
     IEnumerator CheckNameMatch()
     {
         Debug.Log("start");
-        // Query targets the class named "ParseUser" by string, and filters out one username.
-        var queryTest = ParseObject.GetQuery("ParseUser").WhereNotEqualTo("username", "aoeu");
+        // Queries the users, and filters out one username.
+        var queryTest = ParseUser.Query.WhereNotEqualTo("username", "aoeu");
 
         IEnumerable<ParseObject> resultsTest = null;
         var queryTaskTest = queryTest.FindAsync().ContinueWith(t =>
@@ -67,6 +67,11 @@ public class ParseTest : MonoBehaviour
         while (!queryTaskTest.IsCompleted)
         {
             yield return null;
+        }
+        if (queryTaskTest.IsFaulted)
+        {
+            Debug.LogError("query failed: " + queryTaskTest.Exception.InnerException.Message);
+            yield break;
         }
         // resultsTest is read after completion. Debug.Break then pauses the editor so the count
         // can be inspected.

@@ -43,10 +43,9 @@ namespace Parse
             return Task.Run(() => ParseServer.Save(this));
         }
 
-        /// <summary>"ParseUser" and "_User" both query the users.</summary>
         public static ParseQuery<ParseObject> GetQuery(string className)
         {
-            return new ParseQuery<ParseObject>(className == "ParseUser" ? "_User" : className);
+            return new ParseQuery<ParseObject>(className);
         }
 
         internal ParseObject Copy()

@@ -98,6 +98,7 @@ namespace UnityEngine
     {
         /// <summary>Host.platform: a device platform (Android) unless the host says otherwise.</summary>
         public static RuntimePlatform platform { get { return Host.platform; } }
+        public static bool isEditor { get { return platform == RuntimePlatform.OSXEditor || platform == RuntimePlatform.WindowsEditor; } }
         /// <summary>The folder Host.Reset gave, else $PERSISTENT_DATA_PATH, else ./PersistentData (created).</summary>
         public static string persistentDataPath { get { return Host.DataPath(); } }
         public static string loadedLevelName { get; internal set; }   // obsolete (Unity 5.3+: SceneManager)
