@@ -139,6 +139,7 @@ public class AssetManager : MonoBehaviour
 		if (component2 == null)
 		{
 			CloudManager.Instance.RemoteLog("AssetManager.LoadUpStoredPlayerGear() null boardDisplayItem 1. currentBoardPath:" + currentBoardPath + " boardResource null?" + (gameObject3 == null) + " tempBoard null?" + (gameObject4 == null));
+			UnityEngine.Object.Destroy(gameObject4);
 			return;
 		}
 		LoadUpBoard(component2);

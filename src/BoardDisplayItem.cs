@@ -47,7 +47,7 @@ public class BoardDisplayItem : MonoBehaviour
 
         if (this.reflectionScript != null)
         {
-            this.reflectionScript.spinTarget.rotation = this.initialRotation;
+            this.reflectionScript.spinTarget.rotation = this.reflectionScript.initialRotation;
             this.reflectionScript.spinTarget.RotateAround(this.reflectionScript.spinTarget.up, 160f * Mathf.Deg2Rad);
         }
     }

@@ -15,8 +15,9 @@ public class CameraFacingSprite_Lights : MonoBehaviour {
 	{
 	    Vector3 dir = Camera.main.transform.forward;
 	    // Flattening y keeps it from tilting; if the camera looks straight down, dir becomes zero
-	    // and LookRotation gets a zero vector.
+	    // and the last rotation is kept.
 	    dir.y = 0;
-	    this.transform.rotation = Quaternion.LookRotation(dir);
+	    if (dir != Vector3.zero)
+	        this.transform.rotation = Quaternion.LookRotation(dir);
 	}
 }

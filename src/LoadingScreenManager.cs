@@ -171,8 +171,9 @@ public class LoadingScreenManager : MonoBehaviour
 	{
 		PlayerManager.lastPlayedLevel = strLevel;
 		UnityEngine.Debug.Log("LoadNewSceneCoroutine: LoadingScreenManager" + strLevel);
-		// Unsubscribed after 20 run builds or in OnDisable. Each load adds a new subscription, so
-		// the count is reset here.
+		// Unsubscribed after 20 run builds or in OnDisable. A subscription left from an earlier load
+		// is removed first, so each load holds one, and the count is reset here.
+		EventManager.onRunBuiltE -= RunProcessedUpdatePercentLoading;
 		EventManager.onRunBuiltE += RunProcessedUpdatePercentLoading;
 		_runCreateCount = 0;
 		_lastLoadingPercent = 0;

@@ -63,6 +63,7 @@ public class ScreenGrab : MonoBehaviour
 		RenderTexture.active = prevActive;
 		
 		virtuCamera.camera.targetTexture = null;
+		Destroy(tempRT);
 		
 		// The camera node is destroyed one frame later instead of immediately.
 		DHTools.Instance.InvokeNextFrame(DoBreak);

@@ -174,6 +174,7 @@ public class Touch3D
 			Vector2 pos = new Vector2(_positionRaw.x / DHScreen.Instance.width, _positionRaw.y / DHScreen.Instance.height);
 			if(Application.platform == RuntimePlatform.OSXEditor){
 				pos = ConvertFromRemoteInputToSimulatedDevice(_positionRaw);
+				pos = new Vector2(pos.x / QualityManager.Instance.editorScreenRes.x, pos.y / QualityManager.Instance.editorScreenRes.y);
 			}
 
 			return pos;	

@@ -79,9 +79,10 @@ public class TrickListManager : MonoBehaviour
 			if(fsm == null)
 			{
 				Debug.LogError("why was this not init already?");
-				// Falls back to Initialize when an icon is missing. The loop then continues with
-				// the element it is already holding.
+				// Falls back to Initialize when an icon is missing. Initialize makes new icons and
+				// shrinks them next frame (SetRunForward), so the loop stops here.
 				this.Initialize();
+				return;
 			}
 			
 			fsm.FsmVariables.GetFsmInt("SlotsToMove").Value = 0;
@@ -188,11 +189,11 @@ public class TrickListManager : MonoBehaviour
 		int trickType = System.Convert.ToInt32(trickIdIn.Substring(0, 2));
 		
 		if(trickType == 3)
-			DoTrickEvent(new AerialTrick(trickIdIn), false);
+			DoTrickEvent(new AerialTrick(trickIdIn), useTextDisplay);
 		else if(trickType == 4)
-			DoTrickEvent(new GrindTrick(trickIdIn), false);
+			DoTrickEvent(new GrindTrick(trickIdIn), useTextDisplay);
 		else if(trickType == 7)
-			DoTrickEvent(new ManualTrick(trickIdIn), false);
+			DoTrickEvent(new ManualTrick(trickIdIn), useTextDisplay);
 		else
 			Debug.LogError("can't send this type of trick event to trick display");
 	}

@@ -827,12 +827,12 @@ public class UIM50Manager : MonoBehaviour
 
 		if(isTouchingARunBar)
 		{
+			// Cancels the pending PanelDown calls so the panel is not pulled down while it is
+			// touched or right after it opens.
+			CancelInvoke();
 			if(!panelIsUp)
 			{
 				runBarPanelTweener.Play(true);
-				// Cancels a pending PanelDown so the panel is not pulled down right after it
-				// opens.
-				CancelInvoke();
 				
 
 				GameManager.Instance.TryEnterRunBrowser();
