@@ -72,8 +72,8 @@ public class AchievementManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Awake calls this on every instance, including ones that did not become Instance, so each one
-    /// adds its own handlers; DeInit removes them.
+    /// OnEnable calls this on every instance, including ones that did not become Instance, so each
+    /// one adds its own handlers; DeInit in OnDisable removes them.
     /// </summary>
     public void Init()
     {
@@ -152,7 +152,10 @@ public class AchievementManager : MonoBehaviour
         { 
             _instance = this;
         }
+    }
 
+    void OnEnable()
+    {
         Init();
     }
 

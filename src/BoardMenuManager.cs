@@ -207,8 +207,8 @@ public class BoardMenuManager : ItemMenu
 	{
 		BoardDisplayItem bdi = gearMenuObjectList[pos].GetComponentInChildren<BoardDisplayItem>();
 		boardItemUIReal.boardLogo = bdi.boardBrand;
-		boardItemUIReal.boardDescription = bdi.boardModel;
-		boardItemUIReal.boardModel = bdi.boardDescription;
+		boardItemUIReal.boardDescription = bdi.boardDescription;
+		boardItemUIReal.boardModel = bdi.boardModel;
 		boardItemUIReal.gripLogo = bdi.gripBrand;
 		boardItemUIReal.gripModel = bdi.gripModel;
 		boardItemUIReal.wheelLogo = bdi.wheelBrand;

@@ -165,7 +165,7 @@ public class HouseKeeping : MonoBehaviour {
 	
 	private void RetrieveGameObjectArrayStates (GameObject[] objectArray, bool[] stateArray) {
 		for (int i = 0 ; i < objectArray.Length ; i++) {
-			objectArray[i].active = stateArray[i];
+			if (objectArray[i] != null) objectArray[i].active = stateArray[i];
 		}
 	}
 	

@@ -44,22 +44,22 @@ public class MainMenuButton : MonoBehaviour
 	{
 		if(isDown)
 		{
-			// Reads the first touch, so a press without an active touch has no touch to read.
-			downPos = Input.touches[0].position;
+			// Reads the first touch when there is one; a mouse press has none and keeps the last positions.
+			if(Input.touchCount > 0) downPos = Input.touches[0].position;
 			holding = true;
-			Debug.LogError("xxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxx down "+ Input.touches[0].position);	
+			Debug.LogError("xxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxx down "+ downPos);	
 		}
 		else
 		{
 			holding = false;	
-			deltaPos = Input.touches[0].position - downPos;
-			Debug.LogError("xxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxx up "+ Input.touches[0].position);	
+			if(Input.touchCount > 0) deltaPos = Input.touches[0].position - downPos;
+			Debug.LogError("xxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxxx up "+ (downPos + deltaPos));	
 		}
 	}
 	
 	private void OnClick()
 	{
-		Debug.LogError("click:"+ deltaPos +" "+ Input.touches[0].deltaPosition);	
+		Debug.LogError("click:"+ deltaPos +" "+ (Input.touchCount > 0 ? Input.touches[0].deltaPosition : Vector2.zero));	
 	}
 	
 	private void Update()

@@ -65,13 +65,13 @@ public class RunBarTest : MonoBehaviour {
 	{
 		if(_run.hasBeenBeaten)
 		{
-			// Beaten runs are dimmed to 40% alpha. The other branch keeps the current alpha, so a
-			// bar that was already dimmed stays dimmed.
+			// Beaten runs are dimmed to 40% alpha. The other branch sets full alpha, so a bar that
+			// was dimmed for an earlier run shows an unbeaten one undimmed.
 			runBarSprite.color = new Color(runBarSprite.color.r,runBarSprite.color.g,runBarSprite.color.b,0.4f);
 		}
 		else
 		{
-			runBarSprite.color = new Color(runBarSprite.color.r,runBarSprite.color.g,runBarSprite.color.b,runBarSprite.color.a);
+			runBarSprite.color = new Color(runBarSprite.color.r,runBarSprite.color.g,runBarSprite.color.b,1f);
 		}
 	}
 	

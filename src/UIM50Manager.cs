@@ -1101,8 +1101,8 @@ public class UIM50Manager : MonoBehaviour
 	
 	/// <summary>
 	/// Sets _currentRunBar directly, bypassing the currentRunBar setter, so no place tracking or
-	/// character toggling happens here. If neither list has a bar, the field keeps its previous
-	/// value, which may be null.
+	/// character toggling happens here. If neither list has a bar, the field is cleared and no bar
+	/// is activated.
 	/// </summary>
 	void ActivateRun(int runNo)
 	{
@@ -1123,6 +1123,8 @@ public class UIM50Manager : MonoBehaviour
 		else
 		{
 			Debug.LogError("No run bars to activate!");
+			_currentRunBar = null;
+			return;
 		}
 		
 		_currentRunBar.ActivateRunAndBar();

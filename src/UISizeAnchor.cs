@@ -47,7 +47,7 @@ public class UISizeAnchor : MonoBehaviour {
         _thePanel = GetComponent<UIPanel>();
         // SetRect takes x, y, width and height in that order.
         if(_thePanel != null) _thePanel.SetRect( (panelPos.x == 0 ? _thePanel.baseClipRegion.x : qualManager.newScreenWidth * panelPos.x), 
-                                                 (panelPos.y == 0 ? _thePanel.baseClipRegion.y : qualManager.newScreenWidth * panelPos.y), 
+                                                 (panelPos.y == 0 ? _thePanel.baseClipRegion.y : qualManager.newScreenHeight * panelPos.y), 
                                                  (panelProp.x == 0 ? _thePanel.width : qualManager.newScreenWidth * panelProp.x), 
                                                  (panelProp.y == 0 ? _thePanel.height : qualManager.newScreenHeight * panelProp.y) );
 

@@ -98,6 +98,7 @@ public class BootTests : HostTest
 		PlayerManager.lastPlayedLevel = "StonerPlaza_Final";
 		Open();
 		Assert.Equal("StonerPlaza_Final", Application.loadedLevelName);
+		HouseKeeping.Instance.menuToggleContent[4] = null; // an empty page slot; the next fade-out still ends
 
 		Click("Tutorial_Final");
 		Load();

@@ -148,7 +148,7 @@ public class FeedAndAchievementTests : HostTest
 	}
 
 	[Fact]
-	public void ChallengeSetsTreFlipsAndCopiedRunsUnlockAtTheirCountAndADestroyedManagerStopsCounting()
+	public void ChallengeSetsTreFlipsAndCopiedRunsUnlockAtTheirCountAndADisabledOrDestroyedManagerStopsCounting()
 	{
 		TrickScene s = TrickScene.Build();
 		AchievementManager achievements = MakeAchievements(new AchievementManager.ChallengeBasedAchievement { name = "Grind Master", challenges = new ChallengesPanel[] { s.frontAxle, s.fs180 } });
@@ -182,9 +182,14 @@ public class FeedAndAchievementTests : HostTest
 
 		achievements.TriggerAchievement("Nobody");
 		Assert.Contains("Error: Achievement not found!", Host.log);
+		achievements.enabled = false;
+		EventManager.OnPurchaseBoard();
+		achievements.enabled = true;
+		EventManager.OnPurchaseBoard();
+		Assert.Equal(1, PlayerPrefs.GetInt("EventCounter_BoardsUnlocked"));
 		Object.Destroy(achievements.gameObject);
 		Host.RunFrames(1);
 		EventManager.OnPurchaseBoard();
-		Assert.Equal(0, PlayerPrefs.GetInt("EventCounter_BoardsUnlocked"));
+		Assert.Equal(1, PlayerPrefs.GetInt("EventCounter_BoardsUnlocked"));
 	}
 }

@@ -151,15 +151,15 @@ public class GearShopTests : HostTest
 		UIManager.Instance.menuHeaderTabManager.ShowRoomInitFinished();
 		Host.RunFrames(2);
 		Assert.Contains("InitializationFinished", m20.thisFSM.Fsm.events);
-		Assert.Equal("Gear/Decks/Zero/0", item.boardDescription);
+		Assert.Equal("Gear/Decks/Zero/0", item.boardModel);
 
 		Press(KeyCode.Backspace);
-		Assert.Equal("Gear/Decks/Baker/0", item.boardDescription);
+		Assert.Equal("Gear/Decks/Baker/0", item.boardModel);
 		decks.slider.localPosition = new Vector3(-400f, 0f, 0f);
 		Host.RunFrames(2);
-		Assert.Equal("Gear/Decks/Zero/0", item.boardDescription);
+		Assert.Equal("Gear/Decks/Zero/0", item.boardModel);
 		Press(KeyCode.Space);
-		Assert.Equal("Gear/Decks/Zero/1", item.boardDescription);
+		Assert.Equal("Gear/Decks/Zero/1", item.boardModel);
 		Assert.Equal(1, PlayerPrefs.GetInt("boardMenuPos"));
 		Assert.Single(decks.gearMenuObjectList);
 		Assert.False(item.boardPurchaseButton.GetComponent<Collider>().enabled);
@@ -321,7 +321,7 @@ public class GearShopTests : HostTest
 		Assert.Empty(UnityEngine.Object.FindObjectsOfType(typeof(BoardDisplayItem)));
 		decks.gameObject.SetActive(true);
 		decks.SetHeadToBrandInt();
-		Assert.Equal("Gear/Decks/Baker/0", decks.boardItemUIReal.boardDescription);
+		Assert.Equal("Gear/Decks/Baker/0", decks.boardItemUIReal.boardModel);
 		Assert.Equal(2, UnityEngine.Object.FindObjectsOfType(typeof(BoardDisplayItem)).Length);
 	}
 }

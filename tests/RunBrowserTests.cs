@@ -195,6 +195,9 @@ public class RunBrowserTests : HostTest
 	public void J3_SavedAndPublicBarsBuiltFromFilesAndATouchFillsThePanel()
 	{
 		OpenLevel();
+		RunManager.Instance.BuildSavedRunList();
+		m50.ActivateFirstRun(); // no public bar yet: none becomes current
+		Assert.Null(m50.currentRunBar);
 		RunManager.Instance.SaveRunToFileWithUserSlotNo(MakeRun("Me", 1), 1);
 		RunManager.Instance.SavePublicRunToFileWithSlotNo(MakeRun("Somebody Longname", 2), 0);
 		RunManager.Instance.SavePublicRunToFileWithSlotNo(MakeRun("Ann", 1, true), 1);
@@ -336,6 +339,8 @@ public class RunBrowserTests : HostTest
 		Assert.Equal(0.4f, m50._publicRunBars[0].runBarSprite.color.a, 3);
 		Assert.True(Run.Deserialize(File.ReadAllText(Path.Combine(dataPath, Level + "_CACHED_RUN_BROWSER_RUNS_0"))).hasBeenBeaten);
 		Assert.Equal(1, PlayerManager.GetPublicRunsCompleted(Level));
+		m50._publicRunBars[0].run = MakeRun("Cy", 1);
+		Assert.Equal(1f, m50._publicRunBars[0].runBarSprite.color.a, 3);
 
 		Touch(m50._publicRunBars[1]);
 		m50.UpdatePublicRunAfterRun(false);

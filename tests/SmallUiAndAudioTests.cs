@@ -30,12 +30,14 @@ public class SmallUiAndAudioTests : HostTest
 		UISprite sprite = go.AddComponent<UISprite>();
 		BoxCollider box = go.AddComponent<BoxCollider>();
 		UITable table = go.AddComponent<UITable>();
+		UIPanel panel = go.AddComponent<UIPanel>();
 		table.padding = new Vector2(4f, 6f);
 		UISizeAnchor anchor = go.AddComponent<UISizeAnchor>();
 		anchor.spriteProp = new Vector2(0.5f, 0f);
 		anchor.boxColliderProp = new Vector2(0.25f, 0f);
 		anchor.tablePadding = new Vector2(0f, 0.01f);
 		anchor.localPos = new Vector2(0.1f, 0.5f);
+		anchor.panelPos = new Vector2(0f, 0.25f);
 		anchor.keepColliderRatio = 1f;
 		anchor.spriteTarget = above;
 		go.SetActive(true);
@@ -43,6 +45,7 @@ public class SmallUiAndAudioTests : HostTest
 		Assert.Equal(100, sprite.height);
 		Assert.Equal(4f, table.padding.x);
 		Assert.Equal(640f * 1280f / 720f * 0.01f, table.padding.y, 3);
+		Assert.Equal(640f * 1280f / 720f * 0.25f, panel.baseClipRegion.y, 3);
 		Assert.Equal(new Vector3(64f, 640f * 1280f / 720f * 0.5f, 0f), go.transform.localPosition);
 		Host.RunFrame();
 		Assert.Equal(new Vector3(64f, 200f, 0f), go.transform.localPosition);
@@ -59,6 +62,21 @@ public class SmallUiAndAudioTests : HostTest
 		button.isEnabled = false;
 		button.gameObject.SendMessage("OnPress", true);
 		Assert.Equal(1, presses);
+
+		// A mouse press and click on a main menu button: no touch is down.
+		GameObject menu = new GameObject("menuButton");
+		menu.AddComponent<PlayMakerFSM>();
+		menu.AddComponent<MainMenuButton>();
+		foreach (object down in new object[] { true, false }) menu.SendMessage("OnPress", down);
+		menu.SendMessage("OnClick");
+
+		// The panorama scrolls by a small step each frame, not whole units.
+		UIAnchor pano = new GameObject("panorama").AddComponent<UIAnchor>();
+		pano.relativeOffset = new Vector2(0.5f, 0.2f);
+		pano.gameObject.AddComponent<PanoramaSlider>();
+		Host.RunFrame();
+		Assert.InRange(pano.relativeOffset.x, 0.500001f, 0.501f);
+		Assert.Equal(0.2f, pano.relativeOffset.y);
 		NoExceptions();
 	}
 
