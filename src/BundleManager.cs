@@ -92,7 +92,7 @@ public class BundleManager :MonoBehaviour {
 
             try
             {
-                ParseUser.LogInAsync("admin", "password").ContinueWith(_ =>
+                ParseUser.LogInAsync(adminUserName, adminPassword).ContinueWith(_ =>
                 {
                     Debug.Log("Logged In as admin!");
                 });
@@ -109,7 +109,7 @@ public class BundleManager :MonoBehaviour {
 
         try
         {
-            ParseUser.LogInAsync("admin", "password").ContinueWith(_ =>
+            ParseUser.LogInAsync(adminUserName, adminPassword).ContinueWith(_ =>
             {
                 Debug.Log("Logged In as admin!");
                 if(callback!=null)
@@ -185,6 +185,10 @@ public class BundleManager :MonoBehaviour {
 
     public bool uploadGearsBundlesAfterLoginFromStart = false;
 
+    public string adminUserName = "admin";
+
+    public string adminPassword = "password";
+
     void Start () {
         Debug.Log("Apd" + Application.persistentDataPath);
 
@@ -221,8 +225,8 @@ public class BundleManager :MonoBehaviour {
         {
             var user = new ParseUser()
             {
-                Username = "admin",
-                Password = "admin",
+                Username = adminUserName,
+                Password = adminPassword,
                 Email = "admin@example.com"
             };
             user.SignUpAsync().ContinueWith(_ =>
@@ -298,9 +302,9 @@ public class BundleManager :MonoBehaviour {
                     });
              
         }
-        else if(!File.Exists(fullPath) && Directory.GetFiles(dirPath, "*" + name+"*.unity3d").Length>0)
+        else if(!File.Exists(fullPath) && Directory.GetFiles(dirPath, "*" + name + "." + fileExtension).Length>0)
         {
-            string[] filePaths = Directory.GetFiles(dirPath, "*"+name+"*.unity3d").OrderBy(n => n).ToArray();
+            string[] filePaths = Directory.GetFiles(dirPath, "*" + name + "." + fileExtension).OrderBy(n => n.Length).ThenBy(n => n).ToArray();
 
             ParseFile[] levels = new ParseFile[filePaths.Length];
 
@@ -363,6 +367,11 @@ public class BundleManager :MonoBehaviour {
         ParseQuery<ParseObject> query = ParseObject.GetQuery(name).OrderBy("createdAt");
 
         Action<Task<IEnumerable<ParseObject>>> GetLast = (t) => {
+            if (t.IsFaulted)
+            {
+                Debug.Log("query for bundle " + name + " failed " + t.Exception.GetBaseException().Message);
+                return;
+            }
             IEnumerable<ParseObject> resultAcl = t.Result;
             ParseObject last = resultAcl.LastOrDefault();
 
@@ -429,7 +438,8 @@ public class BundleManager :MonoBehaviour {
                 {
                     var data = resumeTextRequest.bytes;
 
-                    File.WriteAllBytes(fullPath, data);
+                    if (resumeTextRequest.error == null)
+                        File.WriteAllBytes(fullPath, data);
                     if (File.Exists(fullPath))
                     {
                         if (callback != null)
@@ -469,7 +479,8 @@ public class BundleManager :MonoBehaviour {
                     {
                         var data = resumeTextRequest.bytes;
 
-                        File.WriteAllBytes(dirPath + "/" + i + name + fileExtension, data);
+                        if (resumeTextRequest.error == null)
+                            File.WriteAllBytes(dirPath + "/" + i + name + fileExtension, data);
                     }
                     catch (Exception ex)
                     {
@@ -492,7 +503,7 @@ public class BundleManager :MonoBehaviour {
                     }
                 }
 
-                if (!retry && Directory.GetFiles(dirPath, "*" + name + "*.unity3d").Length == length)
+                if (!retry && Directory.GetFiles(dirPath, "*" + name + fileExtension).Length == length)
                 {
 
 
@@ -558,7 +569,7 @@ public class BundleManager :MonoBehaviour {
         else if (Directory.GetFiles(dirPath, "*"+name+ "." + buildTarget + "*").Length > 0)
         {
 
-            Merge(Directory.GetFiles(dirPath, "*"+name+"." + buildTarget + "*").OrderBy(n => n).ToArray(),dirPath, fullPath);
+            Merge(Directory.GetFiles(dirPath, "*"+name+"." + buildTarget + "*").OrderBy(n => n.Length).ThenBy(n => n).ToArray(),dirPath, fullPath);
 
             if (File.Exists(fullPath))
             {

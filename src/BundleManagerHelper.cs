@@ -20,7 +20,7 @@ public static class  BundleManagerHelper
 
             { "Decks/Baker/0.prefab","g0"},
             { "Shoes/DC/Cole_Lite/Cole_Lite","g1"},
-             { "Shoes/Lakai/Brea/Shoe_Lakai_Brea","g1"}
+             { "Shoes/Lakai/Brea/Shoe_Lakai_Brea","g2"}
 
 
     };

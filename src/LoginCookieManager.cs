@@ -55,7 +55,11 @@ public class LoginCookieManager
 		}
 		set
 		{
-			PlayerPrefs.SetInt ("userHasLinkedWithFacebookOrGameCenter", 1);
+			if (value) {
+				PlayerPrefs.SetInt ("userHasLinkedWithFacebookOrGameCenter", 1);
+			} else {
+				PlayerPrefs.DeleteKey ("userHasLinkedWithFacebookOrGameCenter");
+			}
 		}
 	}	
 	

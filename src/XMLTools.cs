@@ -153,9 +153,14 @@ public static class XMLTools
 
         FileStream s = new FileStream(path, FileMode.Create);
 
-        ns.Serialize(s, input);
-
-        s.Close();
+        try
+        {
+            ns.Serialize(s, input);
+        }
+        finally
+        {
+            s.Close();
+        }
 	}
 
 	#endregion

@@ -13,10 +13,8 @@ public static byte[] CompressString(string data)
         
         using (StringWriter stringWriter = new StringWriter()) 
         { 
-            ASCIIEncoding asciiEncoding = new ASCIIEncoding();
-            // ASCII turns every non-ASCII character into '?', so such text does not survive the
-            // round trip.
-            bufferData = asciiEncoding.GetBytes(data.ToString());
+            UTF8Encoding utf8Encoding = new UTF8Encoding();
+            bufferData = utf8Encoding.GetBytes(data.ToString());
         }
         using(Stream streamData = new MemoryStream())
         {
@@ -51,14 +49,16 @@ public static string UncompressString(byte[] compressedData)
   ZipEntry ns = zipStream.GetNextEntry();
          byte[] data = new byte[ns.Size];
         
-         // A single Read may return fewer bytes than the entry size. A mismatch is only logged,
-         // and unread bytes stay zero in the result.
-         int uncompressedSize = zipStream.Read(data, 0, data.Length);
+         // A single Read may return fewer bytes than the entry size, so it reads until the entry is full
+         // or the stream ends; an entry that ends short is logged.
+         int uncompressedSize = 0, read;
+         while (uncompressedSize < data.Length && (read = zipStream.Read(data, uncompressedSize, data.Length - uncompressedSize)) > 0)
+            uncompressedSize += read;
          if (uncompressedSize != ns.Size)
          {
             Debug.LogError("Invalid read: " + uncompressedSize);
          }
-        string decompressed = System.Text.Encoding.ASCII.GetString(data);
+        string decompressed = System.Text.Encoding.UTF8.GetString(data);
         return decompressed;
     }
   }

@@ -35,14 +35,14 @@ public class ParsePanelsAndBundlesTests : HostTest
 	[Fact]
 	public void J29_BundleOverChunkSizeGoesUpInChunksAndComesBackWholeOnTheMainThread()
 	{
-		BundleManager.BundleChunkSize = 100;
+		BundleManager.BundleChunkSize = 20;   // 13 chunks: chunk 10 goes after chunk 9
 		byte[] bundle = Enumerable.Range(0, 250).Select(i => (byte)(i * 7)).ToArray();
-		BundleManager manager = BundleScene(new[] { bundle.Take(100).ToArray(), bundle.Skip(100).Take(100).ToArray(), bundle.Skip(200).ToArray() });
+		BundleManager manager = BundleScene(bundle.Chunk(20).ToArray());
 		bool uploaded = false;
 		manager.UploadBundle("s2", () => uploaded = true);
 		Assert.True(Host.RunUntil(() => uploaded, 2000));
 		ParseObject urls = ParseObject.GetQuery("s2").FindAsync().Result.Single();
-		Assert.Equal("3", urls["length"]);
+		Assert.Equal("13", urls["length"]);
 
 		foreach (string file in Directory.GetFiles(bundles)) File.Delete(file);
 		UnityEngine.Object got = null;
@@ -71,6 +71,15 @@ public class ParsePanelsAndBundlesTests : HostTest
 		Assert.Equal(new byte[] { 4, 5, 6 }, File.ReadAllBytes(bundles + "g0.Android.unity3d"));
 		manager.DownloadBundle("g9");
 		Assert.True(Host.RunUntil(() => Logged("last updated bundle for g9"), 2000));
+		// A download that fails leaves no bundle file.
+		ParseObject lost = new ParseObject("g2");
+		lost["length"] = "1";
+		lost["chunk0"] = "file://" + dataPath + "/ParseFiles/lost";
+		lost.SaveAsync().Wait();
+		bool downloaded = false;
+		manager.DownloadBundle("g2", () => downloaded = true);
+		Host.RunUntil(() => downloaded, 200);
+		Assert.False(downloaded || File.Exists(bundles + "g2.Android.unity3d"));
 
 		// Every chunk but the last must be full, and the last short of a full one.
 		manager.Merge(new[] { Chunk("0x", 60), Chunk("1x", 30) }, bundles, bundles + "x");
@@ -80,6 +89,19 @@ public class ParsePanelsAndBundlesTests : HostTest
 		Assert.Equal(101, File.ReadAllBytes(bundles + "z").Length);
 		Assert.Equal(new[] { "s0", "s2" }, new[] { BundleManagerHelper.GetLevelIdxByName("Analytics_Final"), BundleManagerHelper.GetLevelIdxByName("Tutorial_Final") });
 		Assert.Equal("g1", BundleManagerHelper.GetGearIdxByName(BundleManagerHelper.GetGearRelPathFromResPath("Assets/Gears/Shoes/DC/Cole_Lite/Cole_Lite")));
+		Assert.Equal(new[] { "g0", "g1", "g2" }, BundleManagerHelper.AllGearsIndxes());
+	}
+
+	[Fact]
+	public void J29_AdminSignedUpLogsInWithTheSamePassword()
+	{
+		BundleManager manager = BundleScene(new byte[0][]);
+		manager.SignUp();
+		Assert.True(Host.RunUntil(() => Logged("Signed up as admin!"), 2000));
+		ParseUser.LogOut();
+		manager.Login();
+		Assert.True(Host.RunUntil(() => Logged("Logged In as admin!"), 2000));
+		Assert.Equal("admin", ParseUser.CurrentUser?.Username);
 	}
 
 	string Chunk(string name, int size)

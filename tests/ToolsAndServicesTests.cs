@@ -123,6 +123,7 @@ public class ToolsAndServicesTests : HostTest
 	{
 		string text = string.Concat(Enumerable.Range(0, 3000).Select(i => "kickflip " + i + "\n"));
 		Assert.Equal(text, ZipHelper.UncompressString(ZipHelper.CompressString(text)));
+		Assert.Equal("Crème brûlée façade", ZipHelper.UncompressString(ZipHelper.CompressString("Crème brûlée façade")));
 
 		string cwd = Directory.GetCurrentDirectory();
 		Directory.SetCurrentDirectory(dataPath);

@@ -219,6 +219,7 @@ namespace UnityEngine
         }
         public bool isDone { get { return task.IsCompleted; } }
         public byte[] bytes { get { return task.Status == TaskStatus.RanToCompletion ? task.Result : new byte[0]; } }
+        public string error { get { return task.IsFaulted ? task.Exception.GetBaseException().Message : null; } }
         public AssetBundle assetBundle { get { return task.Status == TaskStatus.RanToCompletion ? new AssetBundle(task.Result) : null; } }
     }
     /// <summary>Built from raw bytes: its main asset is a TextAsset holding them.</summary>
