@@ -92,8 +92,13 @@ public class BundleManager :MonoBehaviour {
 
             try
             {
-                ParseUser.LogInAsync(adminUserName, adminPassword).ContinueWith(_ =>
+                ParseUser.LogInAsync(adminUserName, adminPassword).ContinueWith(t =>
                 {
+                    if (t.IsFaulted)
+                    {
+                        Debug.Log("exception " + t.Exception.GetBaseException().Message);
+                        return;
+                    }
                     Debug.Log("Logged In as admin!");
                 });
             }
@@ -109,8 +114,13 @@ public class BundleManager :MonoBehaviour {
 
         try
         {
-            ParseUser.LogInAsync(adminUserName, adminPassword).ContinueWith(_ =>
+            ParseUser.LogInAsync(adminUserName, adminPassword).ContinueWith(t =>
             {
+                if (t.IsFaulted)
+                {
+                    Debug.Log("exception " + t.Exception.GetBaseException().Message);
+                    return;
+                }
                 Debug.Log("Logged In as admin!");
                 if(callback!=null)
                 {
@@ -185,9 +195,10 @@ public class BundleManager :MonoBehaviour {
 
     public bool uploadGearsBundlesAfterLoginFromStart = false;
 
-    public string adminUserName = "admin";
+    // The admin account's name and password are set in the scene; the code ships none.
+    public string adminUserName;
 
-    public string adminPassword = "password";
+    public string adminPassword;
 
     void Start () {
         Debug.Log("Apd" + Application.persistentDataPath);
@@ -229,8 +240,13 @@ public class BundleManager :MonoBehaviour {
                 Password = adminPassword,
                 Email = "admin@example.com"
             };
-            user.SignUpAsync().ContinueWith(_ =>
+            user.SignUpAsync().ContinueWith(t =>
             {
+                if (t.IsFaulted)
+                {
+                    Debug.Log("exception " + t.Exception.GetBaseException().Message);
+                    return;
+                }
                 Debug.Log("Signed up as admin!");
             });
         }

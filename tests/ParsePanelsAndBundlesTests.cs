@@ -61,7 +61,9 @@ public class ParsePanelsAndBundlesTests : HostTest
 		Directory.CreateDirectory(bundles);
 		File.WriteAllBytes(bundles + "g0.Android.unity3d", new byte[] { 4, 5, 6 });
 		File.WriteAllBytes(bundles + "g1.Android.unity3d", new byte[] { 7 });
-		BundleManager manager = BundleScene(new byte[0][], b => b.uploadGearsBundlesAfterLoginFromStart = true);
+		new ParseUser { Username = "dev", Password = "pw" }.SignUpAsync().Wait();
+		ParseUser.LogOut();
+		BundleManager manager = BundleScene(new byte[0][], b => { b.uploadGearsBundlesAfterLoginFromStart = true; b.adminUserName = "dev"; b.adminPassword = "pw"; });
 		Assert.True(Host.RunUntil(() => Logged("gear 0 uploaded") && Logged("gear 1 uploaded"), 2000));
 		Assert.Equal("1", ParseObject.GetQuery("g0").FindAsync().Result.Single()["length"]);
 		File.Delete(bundles + "g0.Android.unity3d");
@@ -95,13 +97,13 @@ public class ParsePanelsAndBundlesTests : HostTest
 	[Fact]
 	public void J29_AdminSignedUpLogsInWithTheSamePassword()
 	{
-		BundleManager manager = BundleScene(new byte[0][]);
+		BundleManager manager = BundleScene(new byte[0][], b => { b.adminUserName = "dev"; b.adminPassword = "pw"; });
 		manager.SignUp();
 		Assert.True(Host.RunUntil(() => Logged("Signed up as admin!"), 2000));
 		ParseUser.LogOut();
 		manager.Login();
 		Assert.True(Host.RunUntil(() => Logged("Logged In as admin!"), 2000));
-		Assert.Equal("admin", ParseUser.CurrentUser?.Username);
+		Assert.Equal("dev", ParseUser.CurrentUser?.Username);
 	}
 
 	string Chunk(string name, int size)
