@@ -51,9 +51,7 @@ public static string UncompressString(byte[] compressedData)
         
          // A single Read may return fewer bytes than the entry size, so it reads until the entry is full
          // or the stream ends; an entry that ends short is logged.
-         int uncompressedSize = 0, read;
-         while (uncompressedSize < data.Length && (read = zipStream.Read(data, uncompressedSize, data.Length - uncompressedSize)) > 0)
-            uncompressedSize += read;
+         int uncompressedSize = zipStream.ReadAtLeast(data, data.Length, false);
          if (uncompressedSize != ns.Size)
          {
             Debug.LogError("Invalid read: " + uncompressedSize);
