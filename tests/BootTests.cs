@@ -5,8 +5,8 @@ using Parse;
 using UnityEngine;
 using Xunit;
 
-// J1 (open the game and load the first level), J2 (switch level), J9 to J11 and J19 (challenges, the tutorial and
-// achievements, menu tabs from the start), through the first scene the start builds.
+// Opening the game and loading the first level, switching level, and challenges, the tutorial, achievements and
+// menu tabs from the start, through the first scene the start builds.
 public class BootTests : HostTest
 {
 	readonly List<int> shown = new List<int>();
@@ -143,7 +143,7 @@ public class BootTests : HostTest
 	}
 
 	[Fact]
-	public void J10_FromTheStartTheFirstStepStaysShownAndSkillEventsRunTheTutorialToFreePlay()
+	public void FromTheStartTheFirstStepStaysShownAndSkillEventsRunTheTutorialToFreePlay()
 	{
 		Open();
 		Host.RunFrames(5);
@@ -160,7 +160,7 @@ public class BootTests : HostTest
 	}
 
 	[Fact]
-	public void J9_J11_FromTheStartAChallengePaysPostsItsFeedItemAndCrossingAHundredStarsUnlocksGetBucksOnce()
+	public void FromTheStartAChallengePaysPostsItsFeedItemAndCrossingAHundredStarsUnlocksGetBucksOnce()
 	{
 		PlayerManager.tutorialComplete = 1;
 		PlayerManager.lastPlayedLevel = "StonerPlaza_Final";
@@ -182,7 +182,7 @@ public class BootTests : HostTest
 	}
 
 	[Fact]
-	public void J19_FromTheStartATabPressShowsItsPageAfterTheFadeWithOnlyItsToggleOn()
+	public void FromTheStartATabPressShowsItsPageAfterTheFadeWithOnlyItsToggleOn()
 	{
 		Open();
 		MenuHeaderTabManager tabs = UIManager.Instance.menuHeaderTabManager;

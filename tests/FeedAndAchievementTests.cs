@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J11 achievements, J12 activity feed.
+// Achievements and the activity feed.
 public class FeedAndAchievementTests : HostTest
 {
 	internal static ActivityFeedManager MakeFeed()

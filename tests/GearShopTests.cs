@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-// Issue 7 (J14-J17): the deck and shoe shops, the showroom and its stars wallet, and the gear on the skater.
+// The deck and shoe shops, the showroom and its stars wallet, and the gear on the skater.
 public class GearShopTests : HostTest
 {
 	UIM20MenuManager m20;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Xunit;
 
-// J21: a S.K.A.T.E. match answers whose turn it is and who the other player is.
+// A S.K.A.T.E. match answers whose turn it is and who the other player is.
 public class MatchTests
 {
 	[Fact]

@@ -3,7 +3,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J18 spot select, J19 menu tabs, J20 Pass 'n' Play, J21 S.K.A.T.E. letters and match panels (issue 8).
+// Spot select, menu tabs, Pass 'n' Play, S.K.A.T.E. letters and match panels.
 public class MenuAndMatchTests : HostTest
 {
 	static UILabel Label(string name = "label") { return new GameObject(name).AddComponent<UILabel>(); }
@@ -56,7 +56,7 @@ public class MenuAndMatchTests : HostTest
 	static bool Unlocked(LevelPanel p) { return p.unlockedItems[0].activeSelf && !p.lockedItems[0].activeSelf; }
 
 	[Fact]
-	public void J18_SpotsUnlockFromRunCountsAndTheUnlockPostsOneFeedItem()
+	public void SpotsUnlockFromRunCountsAndTheUnlockPostsOneFeedItem()
 	{
 		Host.RegisterScene("StonerPlaza_Final", () => { });
 		Application.LoadLevel("StonerPlaza_Final");
@@ -109,7 +109,7 @@ public class MenuAndMatchTests : HostTest
 	}
 
 	[Fact]
-	public void J18_TheLastSpotsTargetUnlocksNothingMoreAndComingSoonShowsOnlyItsText()
+	public void TheLastSpotsTargetUnlocksNothingMoreAndComingSoonShowsOnlyItsText()
 	{
 		LevelPanel tutorial = Panel("Tutorial_Final", 0, 0), les = Panel("LES_Final", 1, 0), soon = Panel("MACBA_Final", 0, 0);
 		UIM30MenuManager m30 = Spots(tutorial, les);
@@ -162,7 +162,7 @@ public class MenuAndMatchTests : HostTest
 	static void Fade(MenuHeaderTabManager tabs) { Host.RunUntil(() => !tabs.blurTweener.enabled, 100); }
 
 	[Fact]
-	public void J19_TabsChangePageAfterTheFadeAndLeavingTheGearTabLeavesTheShowroom()
+	public void TabsChangePageAfterTheFadeAndLeavingTheGearTabLeavesTheShowroom()
 	{
 		UIManager ui;
 		MenuHeaderTabManager tabs = Tabs(out ui);
@@ -195,7 +195,7 @@ public class MenuAndMatchTests : HostTest
 	}
 
 	[Fact]
-	public void J19_ClosingTheMenuFromTheGearTabLeavesTheShowroomFirstAndAPressMidFadeOnlyRetargets()
+	public void ClosingTheMenuFromTheGearTabLeavesTheShowroomFirstAndAPressMidFadeOnlyRetargets()
 	{
 		UIManager ui;
 		MenuHeaderTabManager tabs = Tabs(out ui);
@@ -235,7 +235,7 @@ public class MenuAndMatchTests : HostTest
 	}
 
 	[Fact]
-	public void J20_PassNPlayTurnsSendTheirEventsToTheFsm()
+	public void PassNPlayTurnsSendTheirEventsToTheFsm()
 	{
 		UIManager ui;
 		PassNPlayManager pnp = PassNPlay(out ui);
@@ -265,7 +265,7 @@ public class MenuAndMatchTests : HostTest
 	}
 
 	[Fact]
-	public void J20_AfterUnsubscribingOrLeavingNoTurnEventReachesTheFsm()
+	public void AfterUnsubscribingOrLeavingNoTurnEventReachesTheFsm()
 	{
 		UIManager ui;
 		PassNPlayManager pnp = PassNPlay(out ui);
@@ -301,7 +301,7 @@ public class MenuAndMatchTests : HostTest
 	static bool Blinks(UILabel label) { return label.GetComponent<TweenColor>().enabled; }
 
 	[Fact]
-	public void J21_SkateLettersShowTheSpelledLettersAndBlinkTheLastWhenAsked()
+	public void SkateLettersShowTheSpelledLettersAndBlinkTheLastWhenAsked()
 	{
 		SKATELabel skate = new GameObject("skate").AddComponent<SKATELabel>();
 		skate.SKATE = "SKATE".Select(c => Blinker(c.ToString())).ToArray();
@@ -335,7 +335,7 @@ public class MenuAndMatchTests : HostTest
 	}
 
 	[Fact]
-	public void J21_TheGamesPageListsTheOpponentsOfItsInvitations()
+	public void TheGamesPageListsTheOpponentsOfItsInvitations()
 	{
 		PlayerPrefs.SetString("previousLoggedInObjectId", "me");
 		UIManager ui = new GameObject("ui").AddComponent<UIManager>();

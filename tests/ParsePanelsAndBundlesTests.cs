@@ -6,7 +6,7 @@ using UnityEngine;
 using Xunit;
 using static ToolsAndServicesTests;
 
-// Issue 10: asset bundles over Parse (J29) and the developer Parse panels (J35).
+// Asset bundles over Parse and the developer Parse panels.
 public class ParsePanelsAndBundlesTests : HostTest
 {
 	string bundles { get { return dataPath + "/Bundles/"; } }
@@ -33,7 +33,7 @@ public class ParsePanelsAndBundlesTests : HostTest
 	}
 
 	[Fact]
-	public void J29_BundleOverChunkSizeGoesUpInChunksAndComesBackWholeOnTheMainThread()
+	public void BundleOverChunkSizeGoesUpInChunksAndComesBackWholeOnTheMainThread()
 	{
 		BundleManager.BundleChunkSize = 20;   // 13 chunks: chunk 10 goes after chunk 9
 		byte[] bundle = Enumerable.Range(0, 250).Select(i => (byte)(i * 7)).ToArray();
@@ -55,7 +55,7 @@ public class ParsePanelsAndBundlesTests : HostTest
 	}
 
 	[Fact]
-	public void J29_SmallBundlesGoWholeAndBadChunksAreNotMerged()
+	public void SmallBundlesGoWholeAndBadChunksAreNotMerged()
 	{
 		BundleManager.BundleChunkSize = 100;
 		Directory.CreateDirectory(bundles);
@@ -95,7 +95,7 @@ public class ParsePanelsAndBundlesTests : HostTest
 	}
 
 	[Fact]
-	public void J29_AdminSignedUpLogsInWithTheSamePassword()
+	public void AdminSignedUpLogsInWithTheSamePassword()
 	{
 		BundleManager manager = BundleScene(new byte[0][], b => { b.adminUserName = "dev"; b.adminPassword = "pw"; });
 		manager.SignUp();
@@ -113,7 +113,7 @@ public class ParsePanelsAndBundlesTests : HostTest
 	}
 
 	[Fact]
-	public void J35_ErrorSlayerButtonsReachParseAndLogTheOutcome()
+	public void ErrorSlayerButtonsReachParseAndLogTheOutcome()
 	{
 		Add<ParseErrorSlayer>(s => { s.testUserName = "tester"; s.size = 100; });
 		Click("Login", "logins:0");
@@ -129,7 +129,7 @@ public class ParsePanelsAndBundlesTests : HostTest
 	}
 
 	[Fact]
-	public void J35_ErrorSlayerFaultsWithoutSignUpAndRefreshesSavedRunPlays()
+	public void ErrorSlayerFaultsWithoutSignUpAndRefreshesSavedRunPlays()
 	{
 		Add<ParseErrorSlayer>(s => s.testUserName = "tester");
 		Click("User Save", "save attempt completed! task faulted:True");
@@ -149,7 +149,7 @@ public class ParsePanelsAndBundlesTests : HostTest
 	}
 
 	[Fact]
-	public void J35_ControlPanelCountsStoredRunsAndParseTestLogsErrorsAndHighScores()
+	public void ControlPanelCountsStoredRunsAndParseTestLogsErrorsAndHighScores()
 	{
 		ParseUser admin = new ParseUser { Username = "PARSE_USERNAME", Password = "PARSE_PASSWORD" };
 		admin.SignUpAsync().Wait();

@@ -5,7 +5,7 @@ using Parse;
 using UnityEngine;
 using Xunit;
 
-// Issue 5 (J3-J7): the run browser's saved and public bars, pull-to-refresh, saving a run, settling a copied
+// The run browser's saved and public bars, pull-to-refresh, saving a run, settling a copied
 // public run, and the leaderboard, on a level scene built as the game's would be.
 public class RunBrowserTests : HostTest
 {
@@ -192,7 +192,7 @@ public class RunBrowserTests : HostTest
 	}
 
 	[Fact]
-	public void J3_SavedAndPublicBarsBuiltFromFilesAndATouchFillsThePanel()
+	public void SavedAndPublicBarsBuiltFromFilesAndATouchFillsThePanel()
 	{
 		OpenLevel();
 		RunManager.Instance.BuildSavedRunList();
@@ -234,7 +234,7 @@ public class RunBrowserTests : HostTest
 	}
 
 	[Fact]
-	public void J4_APullOf95WithAConnectionRebuildsThePublicBarsFromParse()
+	public void APullOf95WithAConnectionRebuildsThePublicBarsFromParse()
 	{
 		OpenLevel();
 		StoreRunOnParse("Ann", "ann");
@@ -263,7 +263,7 @@ public class RunBrowserTests : HostTest
 	}
 
 	[Fact]
-	public void J5_SaveWritesTheSlotFileAndAParseRunWhoseIdLandsOnTheSlot()
+	public void SaveWritesTheSlotFileAndAParseRunWhoseIdLandsOnTheSlot()
 	{
 		OpenLevel();
 		CloudManager.connectionAvailable = true;
@@ -314,7 +314,7 @@ public class RunBrowserTests : HostTest
 	}
 
 	[Fact]
-	public void J6_WinningOrLosingACopiedPublicRunSettlesEloStarsAndTheOverlay()
+	public void WinningOrLosingACopiedPublicRunSettlesEloStarsAndTheOverlay()
 	{
 		OpenLevel();
 		RunManager.Instance.SavePublicRunToFileWithSlotNo(MakeRun("Ann", 2), 0);
@@ -356,7 +356,7 @@ public class RunBrowserTests : HostTest
 	}
 
 	[Fact]
-	public void J7_LeaderboardRowsFromParseUsersWithTheirPlacesAndThePlayersOwnRow()
+	public void LeaderboardRowsFromParseUsersWithTheirPlacesAndThePlayersOwnRow()
 	{
 		OpenLevel();
 		Leaderboard();

@@ -2,13 +2,13 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// J22 small UI pieces and J23 audio (issue 8).
+// Small UI pieces and audio.
 public class SmallUiAndAudioTests : HostTest
 {
 	static void NoExceptions() { Assert.DoesNotContain(Host.log, l => l.StartsWith("Exception")); }
 
 	[Fact]
-	public void J22_HeaderAnchorAndTouchDownButtonDoWhatTheirCodeSays()
+	public void HeaderAnchorAndTouchDownButtonDoWhatTheirCodeSays()
 	{
 		PlayerDetailsHeader header = new GameObject("header").AddComponent<PlayerDetailsHeader>();
 		header.playerDetails = new GameObject("details").AddComponent<UILabel>();
@@ -81,7 +81,7 @@ public class SmallUiAndAudioTests : HostTest
 	}
 
 	[Fact]
-	public void J22_DelayedActionWaitsInRealTimeAndAFadeDeactivatesOnlyAtItsChosenEnd()
+	public void DelayedActionWaitsInRealTimeAndAFadeDeactivatesOnlyAtItsChosenEnd()
 	{
 		new GameObject("tools").AddComponent<DHTools>();
 		UIButton target = new GameObject("target").AddComponent<UIButton>();
@@ -144,7 +144,7 @@ public class SmallUiAndAudioTests : HostTest
 	}
 
 	[Fact]
-	public void J22_KenBurnsPansAndZoomsThenCrossfadesToTheNextPanel()
+	public void KenBurnsPansAndZoomsThenCrossfadesToTheNextPanel()
 	{
 		UIAtlas atlas = new GameObject("atlas").AddComponent<UIAtlas>();
 		KenBurnsPanel first = KenBurns(atlas, 0), next = KenBurns(atlas, 1);
@@ -180,7 +180,7 @@ public class SmallUiAndAudioTests : HostTest
 	static AudioLowPassFilter Filter(string name) { return new GameObject(name).AddComponent<AudioLowPassFilter>(); }
 
 	[Fact]
-	public void J23_MuteMuffles_UnMuteOpens_AndMusicStartsAtItsTrack()
+	public void MuteMuffles_UnMuteOpens_AndMusicStartsAtItsTrack()
 	{
 		GameObject ambient = new GameObject("ambient") { tag = "AmbientSounds" };
 		Filter("ambientFilter").transform.parent = ambient.transform;

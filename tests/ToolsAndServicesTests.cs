@@ -8,11 +8,11 @@ using Parse;
 using UnityEngine;
 using Xunit;
 
-// Issue 10: crash capture (J30), saved login and settings (J31), zip and serialisation (J32), service start-up
-// (J33), video capture and Android bridges (J34), developer demo scripts (J36).
+// Crash capture, saved login and settings, zip and serialisation, service start-up, video capture and Android
+// bridges, developer demo scripts.
 public class ToolsAndServicesTests : HostTest
 {
-	/// <summary>The test assembly's entry point: "crash folder" plays J30 in a process of its own, since an
+	/// <summary>The test assembly's entry point: "crash folder" plays the crash capture in a process of its own, since an
 	/// exception nothing catches ends the process.</summary>
 	public static int Main(string[] args)
 	{
@@ -49,7 +49,7 @@ public class ToolsAndServicesTests : HostTest
 	internal static bool Logged(string text) { lock (Host.log) return Host.log.Any(l => l.Contains(text)); }
 
 	[Fact]
-	public void J30_ExceptionNothingCatchesIsStoredAsJsonCrashLog()
+	public void ExceptionNothingCatchesIsStoredAsJsonCrashLog()
 	{
 		PlayerManager.userAlias = "Ann";
 		ProcessStartInfo start = new ProcessStartInfo(Environment.GetEnvironmentVariable("DOTNET_HOST_PATH") ?? "dotnet")
@@ -80,7 +80,7 @@ public class ToolsAndServicesTests : HostTest
 	}
 
 	[Fact]
-	public void J31_LoginIdsAndLastLevelReadBackAndEditorResetDeletesSaves()
+	public void LoginIdsAndLastLevelReadBackAndEditorResetDeletesSaves()
 	{
 		Assert.False(LoginCookieManager.deviceHasPreviousLoggedInUser);
 		Assert.Equal("", LoginCookieManager.previousLoggedInSessionToken);
@@ -119,7 +119,7 @@ public class ToolsAndServicesTests : HostTest
 	}
 
 	[Fact]
-	public void J32_ZipXmlBinaryAndProxyRoundTrips()
+	public void ZipXmlBinaryAndProxyRoundTrips()
 	{
 		string text = string.Concat(Enumerable.Range(0, 3000).Select(i => "kickflip " + i + "\n"));
 		Assert.Equal(text, ZipHelper.UncompressString(ZipHelper.CompressString(text)));
@@ -164,7 +164,7 @@ public class ToolsAndServicesTests : HostTest
 	}
 
 	[Fact]
-	public void J33_EachStartUpReachesItsService()
+	public void EachStartUpReachesItsService()
 	{
 		Mixpanel.SuperProperties.Clear();
 		Host.RegisterScene("Analytics_Final", () => { });
@@ -206,7 +206,7 @@ public class ToolsAndServicesTests : HostTest
 	}
 
 	[Fact]
-	public void J33_StartUpsSkipTheEditorAndAnOverrideKeyWins()
+	public void StartUpsSkipTheEditorAndAnOverrideKeyWins()
 	{
 		Add<FlurryInit>(f => { f.flurryAPIKey = "flurry"; f.flurryAndroidOverridingKey = "droid"; });
 		Assert.True(Logged("FlurryAgent.onStartSession droid"));
@@ -220,7 +220,7 @@ public class ToolsAndServicesTests : HostTest
 	}
 
 	[Fact]
-	public void J34_VideoCaptureReachesAndroidAndCallbacksRaiseTheirEvents()
+	public void VideoCaptureReachesAndroidAndCallbacksRaiseTheirEvents()
 	{
 		const string activity = "AndroidJava CallStatic com.example.sampledev.videocapture.MainActivity.";
 		List<bool> results = new List<bool>();
@@ -273,7 +273,7 @@ public class ToolsAndServicesTests : HostTest
 	}
 
 	[Fact]
-	public void J34_CaptureCheckAnswersFalseOnEveryFailedStep()
+	public void CaptureCheckAnswersFalseOnEveryFailedStep()
 	{
 		List<bool> results = new List<bool>();
 		VideoCaptureWrapper.checkCapture(results.Add);
@@ -293,7 +293,7 @@ public class ToolsAndServicesTests : HostTest
 	}
 
 	[Fact]
-	public void J36_DemoScriptsDoWhatTheySayUnderTheFrameLoop()
+	public void DemoScriptsDoWhatTheySayUnderTheFrameLoop()
 	{
 		GameObject blurPlane = new GameObject("Blur");
 		Material blur = blurPlane.AddComponent<MeshRenderer>().material = new Material();

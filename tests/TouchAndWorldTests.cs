@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// J24 to J28: touch controls, touch record and replay, body-spin slider, screen and device, world helpers.
+// Touch controls, touch record and replay, body-spin slider, screen and device, world helpers.
 public class TouchAndWorldTests : HostTest
 {
 	readonly List<string> seen = new List<string>();
@@ -50,7 +50,7 @@ public class TouchAndWorldTests : HostTest
 	}
 
 	[Fact]
-	public void J24_TouchOverTheBoardPlaneRaisesItsDownHoldAndUp()
+	public void TouchOverTheBoardPlaneRaisesItsDownHoldAndUp()
 	{
 		TouchScene();
 		float holdZ = 0;
@@ -130,7 +130,7 @@ public class TouchAndWorldTests : HostTest
 	}
 
 	[Fact]
-	public void J25_RecordedCrumbsReplayTheMarkersWhereTheFingersWere()
+	public void RecordedCrumbsReplayTheMarkersWhereTheFingersWere()
 	{
 		Host.SetScreen(750, 1334, 326);
 		TouchRecorder rec = RecorderScene();
@@ -191,7 +191,7 @@ public class TouchAndWorldTests : HostTest
 	}
 
 	[Fact]
-	public void J26_SliderSitsAtTheFingerAndEasesTowardItsTarget()
+	public void SliderSitsAtTheFingerAndEasesTowardItsTarget()
 	{
 		Host.SetScreen(750, 1334, 326);
 		new GameObject("Quality").AddComponent<QualityManager>();
@@ -226,7 +226,7 @@ public class TouchAndWorldTests : HostTest
 	}
 
 	[Fact]
-	public void J27_PhoneOrTabletDpiAndSizesComeFromTheScreen()
+	public void PhoneOrTabletDpiAndSizesComeFromTheScreen()
 	{
 		Host.SetScreen(1536, 2048, 264);
 		new GameObject("FrameRate").AddComponent<SetFrameRate>().rate = 30;
@@ -261,7 +261,7 @@ public class TouchAndWorldTests : HostTest
 	}
 
 	[Fact]
-	public void J28_WorldHelpersMoveTurnAndFindAsTheirCodeSays()
+	public void WorldHelpersMoveTurnAndFindAsTheirCodeSays()
 	{
 		Host.SetScreen(480, 800, 240);
 		new GameObject("Quality").AddComponent<QualityManager>();

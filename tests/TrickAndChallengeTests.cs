@@ -4,7 +4,7 @@ using System.Reflection;
 using UnityEngine;
 using Xunit;
 
-/// <summary>The objects a level scene holds for tricks, challenges, skills and the tutorial (J8-J10, J12).</summary>
+/// <summary>The objects a level scene holds for tricks, challenges, skills and the tutorial.</summary>
 class TrickScene
 {
 	public UIManager ui;
@@ -138,7 +138,7 @@ class TrickScene
 	public int[] Dots(SkillsPanel p) { return p.dots.Select(d => d.enabled ? 1 : 0).ToArray(); }
 }
 
-// J8 trick list, J9 challenges, J10 skills and tutorials, J13 trick-zone markers.
+// The trick list, challenges, skills and tutorials, and trick-zone markers.
 public class TrickAndChallengeTests : HostTest
 {
 	[Fact]
