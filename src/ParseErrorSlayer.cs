@@ -150,12 +150,12 @@ public class ParseErrorSlayer : MonoBehaviour
     {
         // The class name is the string passed here, so saving writes to whatever class that string
         // names on the server.
-        ParseObject user = new ParseObject("CrashLogs") { };
-        user.Add("Device", "iPhoneYo");
+        ParseObject crashLog = new ParseObject("CrashLogs") { };
+        crashLog.Add("Device", "iPhoneYo");
         yield return null;
 
 
-        var saveTask = user.SaveAsync();
+        var saveTask = crashLog.SaveAsync();
         while (!saveTask.IsCompleted)
         {
             yield return null;
@@ -262,11 +262,11 @@ public class ParseErrorSlayer : MonoBehaviour
                 // other shape makes the cast throw inside the continuation.
                 IDictionary<string, object> dict = (Dictionary<string, object>)t.Result;
 
-                List<object> asdf = (List<object>)dict["result"];
-                Debug.Log("result:" + asdf);
+                List<object> resultList = (List<object>)dict["result"];
+                Debug.Log("result:" + resultList);
                 // Encoding and then decoding shows in the log whether the list survives a JSON
                 // round trip.
-                var tempSer = MiniJSONFenretec.jsonEncode(asdf);
+                var tempSer = MiniJSONFenretec.jsonEncode(resultList);
                 Debug.Log("tempSer:" + tempSer);
                 Debug.Log(MiniJSONFenretec.jsonDecode(tempSer));
             }
@@ -356,22 +356,22 @@ public class ParseErrorSlayer : MonoBehaviour
         // The objectId list holds one literal id and one null. The log below shows whether the
         // query returns anything.
         var query = ParseObject.GetQuery("Run").WhereContainedIn("objectId", objectIds);
-        IEnumerable<ParseObject> obj = null;
+        IEnumerable<ParseObject> runs = null;
         var queryTask = query.FindAsync().ContinueWith(t =>
         {
-            obj = t.Result;
+            runs = t.Result;
         });
-        // obj is set inside the continuation, and it is read only after the task has completed.
+        // runs is set inside the continuation, and it is read only after the task has completed.
         while (!queryTask.IsCompleted) { yield return null; }
-        Debug.Log("run plays retrieved " + (obj == null) + " task faulted:" + queryTask.IsFaulted);
-        if (obj != null)
+        Debug.Log("run plays retrieved " + (runs == null) + " task faulted:" + queryTask.IsFaulted);
+        if (runs != null)
         {
-            var objList = obj.ToList();
+            var runList = runs.ToList();
 
-            Debug.Log("count:" + objList.Count);
-            if (objList != null)
+            Debug.Log("count:" + runList.Count);
+            if (runList != null)
             {
-                RunManager.Instance.UpdateSavedRuns(objList);
+                RunManager.Instance.UpdateSavedRuns(runList);
             }
         }
 
