@@ -11,8 +11,8 @@ public class SetInertiaTensor : MonoBehaviour {
 		// An infinite cap lets angular velocity grow without Unity's default clamp.
 		rigidbody.maxAngularVelocity = float.PositiveInfinity;
 
-		float inertiaTesnor = 0.000416666f;
-		inertiaTensor = new Vector3(inertiaTesnor, inertiaTesnor, inertiaTesnor);
+		float axisInertia = 0.000416666f;
+		inertiaTensor = new Vector3(axisInertia, axisInertia, axisInertia);
 		// The same value on all three axes gives equal resistance to rotation about each axis.
 		rigidbody.inertiaTensor = inertiaTensor;
 
