@@ -96,8 +96,8 @@ public class InputTouch3Ds : MonoBehaviour
 	{
 		this.UpdateTouch3D(touch, InputTouch3Ds.TouchEventType.hold);
 		
-		Touch3D newTouch = GetTouch3DWithFingerId(touch.fingerId);
-		if(newTouch != null)
+		Touch3D touch3D = GetTouch3DWithFingerId(touch.fingerId);
+		if(touch3D != null)
 			BasicTouch3DDetector.Instance.OnTouchHold(GetTouch3DWithFingerId(touch.fingerId));
 	}
 	
@@ -116,8 +116,8 @@ public class InputTouch3Ds : MonoBehaviour
 
 		this.UpdateTouch3D(touch, InputTouch3Ds.TouchEventType.down);
 		
-		Touch3D newTouch = GetTouch3DWithFingerId(touch.fingerId);
-		if(newTouch != null)
+		Touch3D touch3D = GetTouch3DWithFingerId(touch.fingerId);
+		if(touch3D != null)
 			BasicTouch3DDetector.Instance.OnTouchDown(GetTouch3DWithFingerId(touch.fingerId));
 	}
 	
@@ -127,8 +127,8 @@ public class InputTouch3Ds : MonoBehaviour
 	/// </summary>
 	void OnTouchUp(Touch touch){
 		
-		Touch3D newTouch = GetTouch3DWithFingerId(touch.fingerId);
-		if(newTouch != null)
+		Touch3D touch3D = GetTouch3DWithFingerId(touch.fingerId);
+		if(touch3D != null)
 			BasicTouch3DDetector.Instance.OnTouchUp(GetTouch3DWithFingerId(touch.fingerId));
 	
 		try{
