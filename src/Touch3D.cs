@@ -273,7 +273,7 @@ public class Touch3D
 		set{
 			// Assigning false selects the opposite side, never none. Once set, there is no way
 			// back to none.
-			_frontRear = value == true ? FrontRear.front : FrontRear.rear;
+			_frontRear = value ? FrontRear.front : FrontRear.rear;
 		}
 	}
 	
@@ -282,7 +282,7 @@ public class Touch3D
 			return _frontRear == FrontRear.rear;
 		}
 		set{
-			_frontRear = value == true ? FrontRear.rear : FrontRear.front;
+			_frontRear = value ? FrontRear.rear : FrontRear.front;
 		}
 	}
 	
@@ -374,9 +374,7 @@ public class Touch3D
 
     public static int arrayInt(Layers layer)
     {
-        int returnInt = Mathd.Log2Lookup((int)layer);
-        
-        return returnInt;
+        return Mathd.Log2Lookup((int)layer);
     }
     
     public void LogLayerTouches()
