@@ -89,9 +89,8 @@ public class BoardDisplayItem : MonoBehaviour
         this._lastTime = Time.realtimeSinceStartup;
     }
 
-    private void RotateY(Transform go, float spinRate)
+    private void RotateY(Transform target, float spinRate)
     {
-        Vector3 boardEuler = go.localEulerAngles;
-        go.RotateAround(go.up, spinRate * this._deltaTime * Mathf.Deg2Rad);
+        target.RotateAround(target.up, spinRate * this._deltaTime * Mathf.Deg2Rad);
     }
 }
