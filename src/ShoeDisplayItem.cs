@@ -76,12 +76,12 @@ public class ShoeDisplayItem : MonoBehaviour
         _lastTime = Time.realtimeSinceStartup;
     }
 
-    void RotateY(Transform go, float spinRate)
+    void RotateY(Transform target, float spinRate)
     {
-        var eulerAngles = go.localEulerAngles;
+        var eulerAngles = target.localEulerAngles;
         // Unscaled time keeps the spin going while paused, at spinRate degrees per second; e.g. 30
         // with a 0.5 s gap adds 15 degrees.
         eulerAngles = new Vector3(eulerAngles.x, eulerAngles.y + spinRate * _deltaTime, eulerAngles.z);
-        go.localEulerAngles = eulerAngles;
+        target.localEulerAngles = eulerAngles;
     }
 }
