@@ -140,16 +140,16 @@ public class BundleManager :MonoBehaviour {
        
 
         string[] filePaths = System.IO.Directory.GetFiles(ApplicationPersistentDataPath +"/Bundles/", "*g*.unity3d");
-        string[] rUbFparts = filePaths.Select(f => f.Substring(f.LastIndexOf("/") + 1, f.Length- f.LastIndexOf("/") - 1)).ToArray();
+        string[] fileNames = filePaths.Select(f => f.Substring(f.LastIndexOf("/") + 1, f.Length- f.LastIndexOf("/") - 1)).ToArray();
      
       
         string fileExtension = "." + buildTarget.ToString() + ".unity3d";
-        string[]  rfileNames = rUbFparts.Select(g => g.Substring(0, (g.Length - fileExtension.Length) ) ).ToArray();
+        string[]  bundleNames = fileNames.Select(g => g.Substring(0, (g.Length - fileExtension.Length) ) ).ToArray();
 
-        for (int i = 0; i < rfileNames.Length; i++)
+        for (int i = 0; i < bundleNames.Length; i++)
         {
             int idx = i;
-            UploadBundle(rfileNames[i], () => {
+            UploadBundle(bundleNames[i], () => {
 
                 Debug.Log("gear " + idx + " uploaded");
             });
@@ -162,16 +162,16 @@ public class BundleManager :MonoBehaviour {
        
 
         string[] filePaths = System.IO.Directory.GetFiles(ApplicationPersistentDataPath + "/Bundles/", "*s*.unity3d");
-        string[] rUbFparts = filePaths.Select(f => f.Substring(f.LastIndexOf("/") + 1, f.Length - f.LastIndexOf("/") - 1)).ToArray();
+        string[] fileNames = filePaths.Select(f => f.Substring(f.LastIndexOf("/") + 1, f.Length - f.LastIndexOf("/") - 1)).ToArray();
 
 
         string fileExtension = "." + buildTarget.ToString() + ".unity3d";
-        string[] rfileNames = rUbFparts.Select(g => g.Substring(0, (g.Length - fileExtension.Length))).ToArray();
+        string[] bundleNames = fileNames.Select(g => g.Substring(0, (g.Length - fileExtension.Length))).ToArray();
 
-        for (int i = 0; i < rfileNames.Length; i++)
+        for (int i = 0; i < bundleNames.Length; i++)
         {
             int idx = i;
-            UploadBundle(rfileNames[i], () => {
+            UploadBundle(bundleNames[i], () => {
 
                 Debug.Log("scene " + idx + " uploaded");
             });
@@ -388,8 +388,8 @@ public class BundleManager :MonoBehaviour {
                 Debug.Log("query for bundle " + name + " failed " + t.Exception.GetBaseException().Message);
                 return;
             }
-            IEnumerable<ParseObject> resultAcl = t.Result;
-            ParseObject last = resultAcl.LastOrDefault();
+            IEnumerable<ParseObject> results = t.Result;
+            ParseObject last = results.LastOrDefault();
 
             if (last != null)
             {
@@ -447,14 +447,14 @@ public class BundleManager :MonoBehaviour {
 
             if (length == 1)
             {
-                WWW resumeTextRequest = new WWW(urls[0]);
+                WWW chunkRequest = new WWW(urls[0]);
 
-                yield return resumeTextRequest;
+                yield return chunkRequest;
                 try
                 {
-                    var data = resumeTextRequest.bytes;
+                    var data = chunkRequest.bytes;
 
-                    if (resumeTextRequest.error == null)
+                    if (chunkRequest.error == null)
                         File.WriteAllBytes(fullPath, data);
                     if (File.Exists(fullPath))
                     {
@@ -486,16 +486,16 @@ public class BundleManager :MonoBehaviour {
 
                 for (int i = 0; i < length; i++)
                 {
-                    WWW resumeTextRequest = new WWW(urls[i]);
+                    WWW chunkRequest = new WWW(urls[i]);
 
 
-                    yield return resumeTextRequest;
+                    yield return chunkRequest;
 
                     try
                     {
-                        var data = resumeTextRequest.bytes;
+                        var data = chunkRequest.bytes;
 
-                        if (resumeTextRequest.error == null)
+                        if (chunkRequest.error == null)
                             File.WriteAllBytes(dirPath + "/" + i + name + fileExtension, data);
                     }
                     catch (Exception ex)
