@@ -143,7 +143,7 @@ public class BundleManager :MonoBehaviour {
         string[] fileNames = filePaths.Select(f => f.Substring(f.LastIndexOf("/") + 1, f.Length- f.LastIndexOf("/") - 1)).ToArray();
      
       
-        string fileExtension = "." + buildTarget.ToString() + ".unity3d";
+        string fileExtension = "." + buildTarget + ".unity3d";
         string[]  bundleNames = fileNames.Select(g => g.Substring(0, (g.Length - fileExtension.Length) ) ).ToArray();
 
         for (int i = 0; i < bundleNames.Length; i++)
@@ -165,7 +165,7 @@ public class BundleManager :MonoBehaviour {
         string[] fileNames = filePaths.Select(f => f.Substring(f.LastIndexOf("/") + 1, f.Length - f.LastIndexOf("/") - 1)).ToArray();
 
 
-        string fileExtension = "." + buildTarget.ToString() + ".unity3d";
+        string fileExtension = "." + buildTarget + ".unity3d";
         string[] bundleNames = fileNames.Select(g => g.Substring(0, (g.Length - fileExtension.Length))).ToArray();
 
         for (int i = 0; i < bundleNames.Length; i++)
@@ -279,9 +279,7 @@ public class BundleManager :MonoBehaviour {
     {
         string dirPath = ApplicationPersistentDataPath + "/Bundles/";
         string relativePath = ApplicationPersistentDataPath + "/Bundles/" + name;
-        string BuildTargetStirng = buildTarget.ToString();
-
-        string fileExtension = BuildTargetStirng + ".unity3d";
+        string fileExtension = buildTarget + ".unity3d";
         string fullPath = string.Format("{0}.{1}", relativePath, fileExtension);
         Debug.Log("full path to asset " + fullPath);
 
@@ -555,7 +553,7 @@ public class BundleManager :MonoBehaviour {
     {
 
         string dirPath = Application.persistentDataPath + "/Bundles/";
-        string fullPath = Application.persistentDataPath + "/Bundles/"+ name + "." + buildTarget.ToString() + ".unity3d";
+        string fullPath = Application.persistentDataPath + "/Bundles/"+ name + "." + buildTarget + ".unity3d";
 
 
 
