@@ -72,7 +72,7 @@ public class MenuHeaderTabManager : MonoBehaviour
 
     public void OnOpenChallengesScreen()
     {
-        Dictionary<string, string> dictionary = new Dictionary<string, string>
+        Dictionary<string, string> eventParams = new Dictionary<string, string>
 				{
 					{"Page", "1.2 Challenges"},
 				};
@@ -80,7 +80,7 @@ public class MenuHeaderTabManager : MonoBehaviour
         // Flurry is skipped in the macOS editor; GameAnalytics is always called.
         if (Application.platform != RuntimePlatform.OSXEditor)
         {
-            FlurryAgent.Instance.logEvent("Menu Page Visit", dictionary);
+            FlurryAgent.Instance.logEvent("Menu Page Visit", eventParams);
         }
 
         GameAnalytics.NewDesignEvent("MenuPageVisit:" + "12Challenges");
@@ -88,14 +88,14 @@ public class MenuHeaderTabManager : MonoBehaviour
 
     public void OnOpenPassNPlayScreen()
     {
-		Dictionary<string, string> dictionary = new Dictionary<string, string>
+		Dictionary<string, string> eventParams = new Dictionary<string, string>
 				{
 					{"Page", "4.1 Pass N Play"},
 				};
 
         if (Application.platform != RuntimePlatform.OSXEditor)
         {
-            FlurryAgent.Instance.logEvent("Menu Page Visit", dictionary);
+            FlurryAgent.Instance.logEvent("Menu Page Visit", eventParams);
         }
 
         GameAnalytics.NewDesignEvent("MenuPageVisit:" + "41PassNPlay");
@@ -103,14 +103,14 @@ public class MenuHeaderTabManager : MonoBehaviour
 
     public void OnOpenOnlineMatchScreen()
     {
-        Dictionary<string, string> dictionary = new Dictionary<string, string>
+        Dictionary<string, string> eventParams = new Dictionary<string, string>
 				{
 					{"Page", "4.2 Online Match"},
 				};
 
         if (Application.platform != RuntimePlatform.OSXEditor)
         {
-            FlurryAgent.Instance.logEvent("Menu Page Visit", dictionary);
+            FlurryAgent.Instance.logEvent("Menu Page Visit", eventParams);
         }
 
         GameAnalytics.NewDesignEvent("MenuPageVisit:" + "42OnlineMatch");
@@ -118,7 +118,7 @@ public class MenuHeaderTabManager : MonoBehaviour
 
 	public void CheckTab(int tabNo)
 	{
-        Dictionary<string, string> dictionary = new Dictionary<string, string>
+        Dictionary<string, string> eventParams = new Dictionary<string, string>
             {
                 {"Page", GetPageName(tabNo)},
                 {"Triggered By", "Menu Tab Push"},
@@ -126,7 +126,7 @@ public class MenuHeaderTabManager : MonoBehaviour
 
         if (Application.platform != RuntimePlatform.OSXEditor)
         {
-            FlurryAgent.Instance.logEvent("Menu Page Visit", dictionary);
+            FlurryAgent.Instance.logEvent("Menu Page Visit", eventParams);
         }
 	    GameAnalytics.NewDesignEvent("MenuPageVisit:" + GetPageName(tabNo));
         // The previous incoming tab becomes the outgoing one, so TabInitFinished knows which page
