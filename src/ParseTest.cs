@@ -133,7 +133,7 @@ public class ParseTest : MonoBehaviour
         user["eloRank"] = 1400;
         Debug.Log("Signing up");
 
-        var obj = user.SignUpAsync().ContinueWith(u =>
+        user.SignUpAsync().ContinueWith(u =>
         {
             if (u.IsFaulted || u.IsCanceled)
             {
@@ -192,9 +192,9 @@ public class ParseTest : MonoBehaviour
             {
                 IDictionary<string, object> dict = (Dictionary<string, object>) t.Result;
 
-                List<object> asdf = (List<object>) dict["result"];
-                Debug.Log("result:" + asdf);
-                var tempSer = MiniJSONFenretec.jsonEncode(asdf);
+                List<object> highScores = (List<object>) dict["result"];
+                Debug.Log("result:" + highScores);
+                var tempSer = MiniJSONFenretec.jsonEncode(highScores);
                 Debug.Log("tempSer:" + tempSer);
                 Debug.Log(MiniJSONFenretec.jsonDecode(tempSer));
             }
@@ -231,15 +231,15 @@ public class ParseTest : MonoBehaviour
                 if (t.Result is List<object>)
                 {
                     Debug.Log("t:" + t);
-                    List<object> asdfg = t.Result as List<object>;
-                    Debug.Log("Length:" + asdfg.Count);
+                    List<object> runs = t.Result as List<object>;
+                    Debug.Log("Length:" + runs.Count);
                     // Indexing element 0 assumes at least one run came back. An empty list throws
                     // here.
-                    Debug.Log("0" + asdfg[0]);
+                    Debug.Log("0" + runs[0]);
 
-                    Debug.Log("1:" + (asdfg[0] as ParseObject));
-                    var asdf = asdfg[0] as Dictionary<string, object>;
-                    var headdHelp = (ParseObject)asdf["theRun"];
+                    Debug.Log("1:" + (runs[0] as ParseObject));
+                    var firstRun = runs[0] as Dictionary<string, object>;
+                    var theRun = (ParseObject)firstRun["theRun"];
 
                     // list of parse object
                     var tempSer = MiniJSONFenretec.jsonEncode(t.Result);
@@ -263,7 +263,7 @@ public class ParseTest : MonoBehaviour
         var query = ParseObject.GetQuery("Run").WhereEqualTo("levelName", "StonerPlaza_Final").OrderByDescending("eloRank").WhereEqualTo("gameMode", 0).Limit(1);
         query.FindAsync().ContinueWith(t =>
         {
-            IEnumerable<ParseObject> asdf = t.Result;
+            IEnumerable<ParseObject> results = t.Result;
             Debug.Log(runCounter);
             // Each finished query increments the shared counter. TestFinish prints the elapsed
             // time once the count reaches reps.
