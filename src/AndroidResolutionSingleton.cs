@@ -110,7 +110,7 @@ public class AndroidResolutionSingleton : MonoBehaviour {
 		{
 			Debug.Log("x3Full screen?:" + Screen.fullScreen);
 			AndroidJavaClass UnityPlayer = new AndroidJavaClass ("com.unity3d.player.UnityPlayer"); 
-			AndroidJavaClass jc2 = new AndroidJavaClass ("android.util.DisplayMetrics");
+			AndroidJavaClass displayMetricsClass = new AndroidJavaClass ("android.util.DisplayMetrics");
 			AndroidJavaObject metricsJ = new AndroidJavaObject("android.util.DisplayMetrics");
 			AndroidJavaObject activityJ = UnityPlayer.GetStatic <AndroidJavaObject> ("currentActivity");
 			AndroidJavaObject windowManagerJ = activityJ.Call<AndroidJavaObject> ("getWindowManager");
@@ -130,15 +130,15 @@ public class AndroidResolutionSingleton : MonoBehaviour {
 			
 			YDPI = metricsJ.Get<float>("ydpi");
 			
-			float s1 = metricsJ.Get<float> ("density");
-			float s2 = metricsJ.Get<int> ("densityDpi");
-			float s3 = metricsJ.Get<float> ("scaledDensity");
+			float density = metricsJ.Get<float> ("density");
+			float densityDpi = metricsJ.Get<int> ("densityDpi");
+			float scaledDensity = metricsJ.Get<float> ("scaledDensity");
 			
 			// Must run after XDPI and YDPI are set. With the figures above, 2203 pixels over 4.59
 			// inches gives 480.
 			DPI = diagonalPixelsHard/androidScreenSizeHard;
 			
-			Debug.LogError("Density:" + s1 + " DensityDPI:" + s2 + " ScaledDensity:" + s3);
+			Debug.LogError("Density:" + density + " DensityDPI:" + densityDpi + " ScaledDensity:" + scaledDensity);
 			Debug.Log("xdpi:" + XDPI + " YDPi:" + YDPI + " mHeightPixels:" + mHeightPixels + " mWidthPixels:" + mWidthPixels);
 			Debug.Log("DPI:" + DPI);
 			Debug.Log("Screen3:" + Screen.width + " " + Screen.height);
