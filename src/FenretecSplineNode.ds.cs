@@ -77,9 +77,9 @@ public class FenretecSplineNode {
         public Quaternion localRotation;
         public Vector3 localScale;
 		
-        public FenretecTransform(FenretecSplineNode go)
+        public FenretecTransform(FenretecSplineNode node)
         {
-            _outer = go;
+            _outer = node;
         }
 		
         FenretecSpline spline
