@@ -25,30 +25,30 @@ public class PlayerPrefsDelete : MonoBehaviour
 		{
 			PlayerPrefs.DeleteAll();
 			// Clears user save slots 0 to 4 and cached run-browser files 0 to 14.
-			for (int i = 0; i < 5; i++)
+			for (int i = 0; i < RunManager.userSaveSlots; i++)
 			{
-				string text = Application.persistentDataPath + "/StonerPlaza_Final_USER_SAVE_SLOT_" + i;
-				FileInfo fileInfo = new FileInfo(text);
-				if (fileInfo != null || fileInfo.Exists)
+				string saveSlotPath = Application.persistentDataPath + "/StonerPlaza_Final_USER_SAVE_SLOT_" + i;
+				FileInfo saveSlotFile = new FileInfo(saveSlotPath);
+				if (saveSlotFile != null || saveSlotFile.Exists)
 				{
 					if (Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor)
 					{
-						text = "/private" + text;
+						saveSlotPath = "/private" + saveSlotPath;
 					}
-					File.Delete(text);
+					File.Delete(saveSlotPath);
 				}
 			}
-			for (int j = 0; j < 15; j++)
+			for (int j = 0; j < RunManager.publicRunSlots; j++)
 			{
-				string text2 = Application.persistentDataPath + "/StonerPlaza_Final_CACHED_RUN_BROWSER_RUNS_" + j;
-				FileInfo fileInfo2 = new FileInfo(text2);
-				if (fileInfo2 != null || fileInfo2.Exists)
+				string cachedRunsPath = Application.persistentDataPath + "/StonerPlaza_Final_CACHED_RUN_BROWSER_RUNS_" + j;
+				FileInfo cachedRunsFile = new FileInfo(cachedRunsPath);
+				if (cachedRunsFile != null || cachedRunsFile.Exists)
 				{
 					if (Application.platform != RuntimePlatform.OSXEditor && Application.platform != RuntimePlatform.WindowsEditor)
 					{
-						text2 = "/private" + text2;
+						cachedRunsPath = "/private" + cachedRunsPath;
 					}
-					File.Delete(text2);
+					File.Delete(cachedRunsPath);
 				}
 			}
 		}
