@@ -16,9 +16,9 @@ public class TestExceptionThrow : MonoBehaviour
 		GUILayout.BeginArea(new Rect(20, 20, Screen.width - 40, Screen.height - 40));
 		if (GUILayout.Button("Throw Exception", GUILayout.Height(buttonHeight)))
 		{
-			Camera[] cametas = new Camera[] { new Camera() };
-			GameObject.Destroy(cametas[0]);
-			Debug.Log(cametas[0].aspect);
+			Camera[] cameras = new Camera[] { new Camera() };
+			GameObject.Destroy(cameras[0]);
+			Debug.Log(cameras[0].aspect);
 			// The throw leaves OnGUI before EndArea runs on that frame.
 			throw new Exception("Unhandled Exception yoyoyo!");
 		}
