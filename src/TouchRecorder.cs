@@ -159,14 +159,14 @@ public class TouchRecorder : MonoBehaviour {
 		    if (theTouches[1].fingerId == 1) touch2down = true;
 	    }
 	    
-	    byte bytethingIn = 0;
+	    byte touchesDown = 0;
 	    
 	    
-	    if (!touch1down && touch2down) bytethingIn = 1;
-	    if (touch1down && !touch2down) bytethingIn = 2;
-	    if (touch1down && touch2down) bytethingIn = 3;
+	    if (!touch1down && touch2down) touchesDown = 1;
+	    if (touch1down && !touch2down) touchesDown = 2;
+	    if (touch1down && touch2down) touchesDown = 3;
 	    
-	    touchesCrumbs.Add(new TouchesCrumb(time, touchesTemp[0], touchesTemp[1], bytethingIn));
+	    touchesCrumbs.Add(new TouchesCrumb(time, touchesTemp[0], touchesTemp[1], touchesDown));
 	    crumbsCount++;
 	}
 	
@@ -177,13 +177,13 @@ public class TouchRecorder : MonoBehaviour {
 	
 	void SetReplayTouchesToCrumb(float runTime) {
 		
-		Vector2 tempVect = new Vector2(_xTouch1PosCurve.Evaluate(runTime), _yTouch1PosCurve.Evaluate(runTime));
-		Vector2 converted = ConvertFromiPhone6RefSize(tempVect);
-        UIManager.Instance.replayTouches[0].position = UICamera.ScreenToWorldPoint(new Vector3(converted.x, converted.y, UICamera.nearClipPlane));
+		Vector2 touch1RefPos = new Vector2(_xTouch1PosCurve.Evaluate(runTime), _yTouch1PosCurve.Evaluate(runTime));
+		Vector2 touch1ScreenPos = ConvertFromiPhone6RefSize(touch1RefPos);
+        UIManager.Instance.replayTouches[0].position = UICamera.ScreenToWorldPoint(new Vector3(touch1ScreenPos.x, touch1ScreenPos.y, UICamera.nearClipPlane));
         
-        Vector2 tempVectort = new Vector2(_xTouch2PosCurve.Evaluate(runTime), _yTouch2PosCurve.Evaluate(runTime));
-		Vector2 convertedt = ConvertFromiPhone6RefSize(tempVectort);
-        UIManager.Instance.replayTouches[1].position = UICamera.ScreenToWorldPoint(new Vector3(convertedt.x, convertedt.y, UICamera.nearClipPlane));
+        Vector2 touch2RefPos = new Vector2(_xTouch2PosCurve.Evaluate(runTime), _yTouch2PosCurve.Evaluate(runTime));
+		Vector2 touch2ScreenPos = ConvertFromiPhone6RefSize(touch2RefPos);
+        UIManager.Instance.replayTouches[1].position = UICamera.ScreenToWorldPoint(new Vector3(touch2ScreenPos.x, touch2ScreenPos.y, UICamera.nearClipPlane));
         
         // Markers are shown at touchRecorderAlpha only while the interpolated down value is above
         // the threshold. Otherwise alpha is 0.
