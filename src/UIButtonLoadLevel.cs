@@ -20,13 +20,13 @@ public class UIButtonLoadLevel : MonoBehaviour
 					TutorialManager.Instance.RedoTutOnLevelLoad();
 				}
 				
-				Dictionary<string, string> something = new Dictionary<string, string>();
-				something.Add("Level", levelPanel.levelName);
-				something.Add("Triggered By", "Level Select Button");
+				Dictionary<string, string> flurryParams = new Dictionary<string, string>();
+				flurryParams.Add("Level", levelPanel.levelName);
+				flurryParams.Add("Triggered By", "Level Select Button");
 				
 				// The Flurry event is skipped when running in the macOS editor.
 				if (Application.platform != RuntimePlatform.OSXEditor) {
-					FlurryAgent.Instance.logEvent ("Main Menu Page Visit", something);
+					FlurryAgent.Instance.logEvent ("Main Menu Page Visit", flurryParams);
 				}
 
 				// The design event id has the form "LevLoad:<level>:BtnPsh".
