@@ -46,13 +46,13 @@ public static string UncompressString(byte[] compressedData)
       using(ZipInputStream zipStream = new ZipInputStream(inputStream))
       {      
   // Only the first entry is read.
-  ZipEntry ns = zipStream.GetNextEntry();
-         byte[] data = new byte[ns.Size];
+  ZipEntry entry = zipStream.GetNextEntry();
+         byte[] data = new byte[entry.Size];
         
          // A single Read may return fewer bytes than the entry size, so it reads until the entry is full
          // or the stream ends; an entry that ends short is logged.
          int uncompressedSize = zipStream.ReadAtLeast(data, data.Length, false);
-         if (uncompressedSize != ns.Size)
+         if (uncompressedSize != entry.Size)
          {
             Debug.LogError("Invalid read: " + uncompressedSize);
          }
