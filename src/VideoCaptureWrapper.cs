@@ -13,14 +13,14 @@ public static class VideoCaptureWrapper
         // The proxy is passed to Java, which later reports through onConnected,
         // onConnectionSuspended or onConnectionFailed.
         var connectedStatusCallback = new ConnectedStatusCallback(success, failed, suspend);
-        using (AndroidJavaClass jickClass = new AndroidJavaClass("com.example.sampledev.videocapture.MainActivity"))
+        using (AndroidJavaClass mainActivityClass = new AndroidJavaClass("com.example.sampledev.videocapture.MainActivity"))
         {
             using (AndroidJavaClass jUnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer"))
             {
                 // The Unity activity is passed to Java as the Android context.
                 using (AndroidJavaObject context = jUnityPlayer.GetStatic<AndroidJavaObject>("currentActivity"))
                 {
-                    jickClass.CallStatic("Init", context, connectedStatusCallback);
+                    mainActivityClass.CallStatic("Init", context, connectedStatusCallback);
                 }
             }
         }
@@ -36,12 +36,12 @@ public static class VideoCaptureWrapper
         public Action<string> failed;
         public Action<int> suspend;
 
-        public ConnectedStatusCallback(Action ss, Action<string> fd, Action<int> sd) : base(
+        public ConnectedStatusCallback(Action successIn, Action<string> failedIn, Action<int> suspendIn) : base(
             "com.example.sampledev.videocapture.MainActivity$ConnectedStatusCallback")
         {
-            success = ss;
-            failed = fd;
-            suspend = sd;
+            success = successIn;
+            failed = failedIn;
+            suspend = suspendIn;
         }
 
         void onConnected()
@@ -77,9 +77,9 @@ public static class VideoCaptureWrapper
     /// </summary>
     public static bool isCaptureSupported()
     {
-        using (AndroidJavaClass jickClass = new AndroidJavaClass("com.example.sampledev.videocapture.MainActivity"))
+        using (AndroidJavaClass mainActivityClass = new AndroidJavaClass("com.example.sampledev.videocapture.MainActivity"))
         {
-            return jickClass.CallStatic<bool>("isCaptureSupported");
+            return mainActivityClass.CallStatic<bool>("isCaptureSupported");
         }
     }
 
@@ -106,9 +106,9 @@ public static class VideoCaptureWrapper
     /// </summary>
     public static void isAnyCaptureFileModeSupported(Action<bool> onRes)
     {
-        using (AndroidJavaClass jickClass = new AndroidJavaClass("com.example.sampledev.videocapture.MainActivity"))
+        using (AndroidJavaClass mainActivityClass = new AndroidJavaClass("com.example.sampledev.videocapture.MainActivity"))
         {
-            jickClass.CallStatic("isAnyCaptureFileModeSupported", new AnyFileModeCaptureSupportedCallback(onRes));
+            mainActivityClass.CallStatic("isAnyCaptureFileModeSupported", new AnyFileModeCaptureSupportedCallback(onRes));
         }
     }
 
@@ -116,9 +116,9 @@ public static class VideoCaptureWrapper
     {
         public Action<bool> availabilityChanged;
         
-        public AvailableCallback(Action<bool> cb) : base("com.example.sampledev.videocapture.MainActivity$AvailabilityCallback")
+        public AvailableCallback(Action<bool> availabilityChangedIn) : base("com.example.sampledev.videocapture.MainActivity$AvailabilityCallback")
         {
-            availabilityChanged = cb;
+            availabilityChanged = availabilityChangedIn;
         }
 
         void onAvailabilityChanged(bool isAvailable)
@@ -136,9 +136,9 @@ public static class VideoCaptureWrapper
     /// </summary>
     public static void isCaptureAvailable(Action<bool> onAvailStatusChanged)
     {
-        using (AndroidJavaClass jickClass = new AndroidJavaClass("com.example.sampledev.videocapture.MainActivity"))
+        using (AndroidJavaClass mainActivityClass = new AndroidJavaClass("com.example.sampledev.videocapture.MainActivity"))
         {
-            jickClass.CallStatic("isCaptureAvailable", new AvailableCallback(onAvailStatusChanged));
+            mainActivityClass.CallStatic("isCaptureAvailable", new AvailableCallback(onAvailStatusChanged));
         }
     }
 
@@ -146,10 +146,10 @@ public static class VideoCaptureWrapper
     {
         public Action<int> stateChanged;
 
-        public StateCallback(Action<int> sc) : base(
+        public StateCallback(Action<int> stateChangedIn) : base(
             "com.example.sampledev.videocapture.MainActivity$StateCallback")
         {
-            stateChanged = sc;
+            stateChanged = stateChangedIn;
         }
 
         void onStateChanged(int state)
@@ -161,9 +161,9 @@ public static class VideoCaptureWrapper
     
     public static void startCapture(Action<int> stateCallback)
     {
-        using (AndroidJavaClass jickClass = new AndroidJavaClass("com.example.sampledev.videocapture.MainActivity"))
+        using (AndroidJavaClass mainActivityClass = new AndroidJavaClass("com.example.sampledev.videocapture.MainActivity"))
         {
-            jickClass.CallStatic("startCapture",  new StateCallback(stateCallback));
+            mainActivityClass.CallStatic("startCapture",  new StateCallback(stateCallback));
         }   
     }
     
@@ -210,25 +210,25 @@ public static class VideoCaptureWrapper
     }
     
     public static bool isInstagramAvailable(){
-        using (AndroidJavaClass jickClass = new AndroidJavaClass("com.example.sampledev.videocapture.MainActivity"))
+        using (AndroidJavaClass mainActivityClass = new AndroidJavaClass("com.example.sampledev.videocapture.MainActivity"))
         {
-            return jickClass.CallStatic<bool>("isInstagramAvailable");
+            return mainActivityClass.CallStatic<bool>("isInstagramAvailable");
         }
     }
     
     public static void openInstagram()
     {
-        using (AndroidJavaClass jickClass = new AndroidJavaClass("com.example.sampledev.videocapture.MainActivity"))
+        using (AndroidJavaClass mainActivityClass = new AndroidJavaClass("com.example.sampledev.videocapture.MainActivity"))
         {
-            jickClass.CallStatic("openInstagram");
+            mainActivityClass.CallStatic("openInstagram");
         }
     }
     
     public static void openInstagramView()
     {
-        using (AndroidJavaClass jickClass = new AndroidJavaClass("com.example.sampledev.videocapture.MainActivity"))
+        using (AndroidJavaClass mainActivityClass = new AndroidJavaClass("com.example.sampledev.videocapture.MainActivity"))
         {
-            jickClass.CallStatic("openInstagramView");
+            mainActivityClass.CallStatic("openInstagramView");
         }
     }
 }
