@@ -580,8 +580,8 @@ public class UIM50Manager : MonoBehaviour
 			{
 				// The pull-to-refresh collider and node are enabled only after the tutorial is
 				// complete.
-				runInfoPanelDragCollider.enabled = (tutorialComplete)?true:false;
-				pullToRefreshNode.active = (tutorialComplete)?true:false;
+				runInfoPanelDragCollider.enabled = tutorialComplete;
+				pullToRefreshNode.active = tutorialComplete;
 				runClassNode.active = false;
 			}
 			else
@@ -663,7 +663,7 @@ public class UIM50Manager : MonoBehaviour
 		}
 		else
 		{
-			Dictionary<string,string> runWonFlurryParams = new Dictionary<string,string>() {
+			Dictionary<string,string> runLostFlurryParams = new Dictionary<string,string>() {
 			{"Result","Fail"},
 			{"Point Change",(-currentRunLosePoints).ToString()},
 			{"Stars Change",currentRunStars.ToString()},
@@ -671,7 +671,7 @@ public class UIM50Manager : MonoBehaviour
 			};
 			if(Application.platform != RuntimePlatform.OSXEditor)
 			{
-				FlurryAgent.Instance.logEvent("Run Attempted",runWonFlurryParams);
+				FlurryAgent.Instance.logEvent("Run Attempted",runLostFlurryParams);
 			}
 			GameAnalytics.NewDesignEvent("RunTry:Lose"+Application.loadedLevelName);
 			PlayerManager.eloRank -= currentRunLosePoints;
