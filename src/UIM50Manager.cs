@@ -51,7 +51,7 @@ public class UIM50Manager : MonoBehaviour
 		// Positions 0-4 are the saved slots and public runs start at 5, so this offset must match
 		// GetRunBarForPos, UpdateRunBrowseList (i+5) and the slot maths in
 		// UpdatePublicRunAfterRun.
-		get{return currentRunPos >= 5;}	
+		get{return currentRunPos >= RunManager.userSaveSlots;}	
 	}
 
 	public bool currentRunIsBeaten
@@ -192,7 +192,7 @@ public class UIM50Manager : MonoBehaviour
 					SetRunPanelUI();
 				
 					//try to find the place of the run
-					for(int i = 0 ; i < Mathf.Max(_publicRunBars.Count, 5) ; i ++ )
+					for(int i = 0 ; i < Mathf.Max(_publicRunBars.Count, RunManager.userSaveSlots) ; i ++ )
 					{	
 						if(i < _savedRunBars.Count && _savedRunBars[i] == _currentRunBar)
 						{
@@ -659,7 +659,7 @@ public class UIM50Manager : MonoBehaviour
 			
 			// currentRunPos - 5 turns the flat position back into a public-list index for the file
 			// slot.
-			RunManager.Instance.SavePublicRunToFileWithSlotNo(currentRun,currentRunPos - 5);
+			RunManager.Instance.SavePublicRunToFileWithSlotNo(currentRun,currentRunPos - RunManager.userSaveSlots);
 		}
 		else
 		{
@@ -690,9 +690,9 @@ public class UIM50Manager : MonoBehaviour
 	RunBarTest GetRunBarForPos(int pos)
 	{
 		
-		if(pos >= 5)
+		if(pos >= RunManager.userSaveSlots)
 		{
-			return _publicRunBars[pos - 5];
+			return _publicRunBars[pos - RunManager.userSaveSlots];
 		}
 		else
 		{
@@ -730,11 +730,11 @@ public class UIM50Manager : MonoBehaviour
 			{
 				// Both branches use the public prefab. Slots start at 5 so that the bars are
 				// placed after the 5 saved positions.
-				CreateRunBar(runBarPrefabPublic,runBrowseList[i],_publicRunBars,i+5);
+				CreateRunBar(runBarPrefabPublic,runBrowseList[i],_publicRunBars,i+RunManager.userSaveSlots);
 			}
 			else
 			{
-				CreateRunBar(runBarPrefabPublic,runBrowseList[i],_publicRunBars,i+5);
+				CreateRunBar(runBarPrefabPublic,runBrowseList[i],_publicRunBars,i+RunManager.userSaveSlots);
 			}
 		}
 		
