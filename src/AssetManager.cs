@@ -105,45 +105,45 @@ public class AssetManager : MonoBehaviour
 			PlayerManager.shoeSelection = defaultShoePath;
 			PlayerManager.SetGearPurchased(currentShoePath);
 		}
-		GameObject gameObject = (GameObject)Resources.Load(currentShoePath);
+		GameObject shoeResource = (GameObject)Resources.Load(currentShoePath);
 		// A stored path that no longer resolves to a resource falls back to the default in the
 		// same way, and the default is then loaded.
-		if (gameObject == null)
+		if (shoeResource == null)
 		{
 			PlayerManager.shoeSelection = defaultShoePath;
 			PlayerManager.SetGearPurchased(currentShoePath);
-			gameObject = (GameObject)Resources.Load(currentShoePath);
+			shoeResource = (GameObject)Resources.Load(currentShoePath);
 		}
 		// A temporary copy is created only to read its ShoeDisplayItem. The material and meshes
 		// are copied onto the scene shoes before the copy is destroyed.
-		GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(gameObject, Vector3.zero, Quaternion.identity);
-		ShoeDisplayItem component = gameObject2.GetComponent<ShoeDisplayItem>();
-		LoadUpShoes(component);
-		UnityEngine.Object.Destroy(gameObject2);
+		GameObject tempShoe = (GameObject)UnityEngine.Object.Instantiate(shoeResource, Vector3.zero, Quaternion.identity);
+		ShoeDisplayItem shoeDisplayItem = tempShoe.GetComponent<ShoeDisplayItem>();
+		LoadUpShoes(shoeDisplayItem);
+		UnityEngine.Object.Destroy(tempShoe);
 		if (currentBoardPath == string.Empty || currentBoardPath == null)
 		{
 			PlayerManager.boardSelection = defaultBoardPath;
 			PlayerManager.SetGearPurchased(currentBoardPath);
 		}
-		GameObject gameObject3 = (GameObject)Resources.Load(currentBoardPath);
-		if (gameObject3 == null)
+		GameObject boardResource = (GameObject)Resources.Load(currentBoardPath);
+		if (boardResource == null)
 		{
 			PlayerManager.boardSelection = defaultBoardPath;
 			PlayerManager.SetGearPurchased(currentBoardPath);
-			gameObject3 = (GameObject)Resources.Load(currentBoardPath);
+			boardResource = (GameObject)Resources.Load(currentBoardPath);
 		}
-		GameObject gameObject4 = (GameObject)UnityEngine.Object.Instantiate(gameObject3, Vector3.zero, Quaternion.identity);
-		BoardDisplayItem component2 = gameObject4.GetComponent<BoardDisplayItem>();
+		GameObject tempBoard = (GameObject)UnityEngine.Object.Instantiate(boardResource, Vector3.zero, Quaternion.identity);
+		BoardDisplayItem boardDisplayItem = tempBoard.GetComponent<BoardDisplayItem>();
 		// Without a BoardDisplayItem this returns early after logging, so onAssetsLoaded is not
 		// raised on that path.
-		if (component2 == null)
+		if (boardDisplayItem == null)
 		{
-			CloudManager.Instance.RemoteLog("AssetManager.LoadUpStoredPlayerGear() null boardDisplayItem 1. currentBoardPath:" + currentBoardPath + " boardResource null?" + (gameObject3 == null) + " tempBoard null?" + (gameObject4 == null));
-			UnityEngine.Object.Destroy(gameObject4);
+			CloudManager.Instance.RemoteLog("AssetManager.LoadUpStoredPlayerGear() null boardDisplayItem 1. currentBoardPath:" + currentBoardPath + " boardResource null?" + (boardResource == null) + " tempBoard null?" + (tempBoard == null));
+			UnityEngine.Object.Destroy(tempBoard);
 			return;
 		}
-		LoadUpBoard(component2);
-		UnityEngine.Object.Destroy(gameObject4);
+		LoadUpBoard(boardDisplayItem);
+		UnityEngine.Object.Destroy(tempBoard);
 		// Listeners are told the gear is applied. The argument passed here is always false.
 		if (onAssetsLoaded != null)
 		{
@@ -215,16 +215,15 @@ public class AssetManager : MonoBehaviour
 		{
 			// The array keeps the board's current slot count, with slot 0 for grip and slot 1 for
 			// the deck, so the board must have at least two material slots.
-			Material[] array = new Material[board.renderer.materials.Length];
-			array[0] = boardDisplayItem.gripMaterial;
-			array[1] = boardDisplayItem.boardMaterial;
-			board.renderer.materials = array;
+			Material[] boardMaterials = new Material[board.renderer.materials.Length];
+			boardMaterials[0] = boardDisplayItem.gripMaterial;
+			boardMaterials[1] = boardDisplayItem.boardMaterial;
+			board.renderer.materials = boardMaterials;
 			frontTruck.renderer.material = boardDisplayItem.truckMaterial;
 			rearTruck.renderer.material = boardDisplayItem.truckMaterial;
-			GameObject[] array2 = wheels;
-			foreach (GameObject gameObject in array2)
+			foreach (GameObject wheel in wheels)
 			{
-				gameObject.renderer.material = boardDisplayItem.wheelMaterial;
+				wheel.renderer.material = boardDisplayItem.wheelMaterial;
 			}
 		}
 	}
@@ -261,8 +260,7 @@ public class AssetManager : MonoBehaviour
 
 	private void TurnOnLightProbes(Transform node)
 	{
-		MeshRenderer[] componentsInChildren = node.gameObject.GetComponentsInChildren<MeshRenderer>(true);
-		foreach (MeshRenderer meshRenderer in componentsInChildren)
+		foreach (MeshRenderer meshRenderer in node.gameObject.GetComponentsInChildren<MeshRenderer>(true))
 		{
 			meshRenderer.useLightProbes = true;
 		}
@@ -283,28 +281,28 @@ public class AssetManager : MonoBehaviour
 	/// </summary>
 	private Transform GetShoe(LeftRight leftRight, string shoePath)
 	{
-		GameObject gameObject = (GameObject)Resources.Load(shoePath);
-		if (gameObject == null)
+		GameObject shoeResource = (GameObject)Resources.Load(shoePath);
+		if (shoeResource == null)
 		{
-			gameObject = (GameObject)Resources.Load(UIManager.Instance.M20Manager.shoeMenuManager.randomShoePathFromSeedStr(shoePath));
+			shoeResource = (GameObject)Resources.Load(UIManager.Instance.M20Manager.shoeMenuManager.randomShoePathFromSeedStr(shoePath));
 		}
-		ItemMenu.SetLayerRecursively(gameObject, 31);
-		GameObject gameObject2 = (GameObject)UnityEngine.Object.Instantiate(gameObject, Vector3.zero, Quaternion.identity);
-		Transform transform;
+		ItemMenu.SetLayerRecursively(shoeResource, 31);
+		GameObject tempShoe = (GameObject)UnityEngine.Object.Instantiate(shoeResource, Vector3.zero, Quaternion.identity);
+		Transform shoeTransform;
 		if (leftRight == LeftRight.left)
 		{
-			transform = gameObject2.GetComponent<ShoeDisplayItem>().leftShoeTransform;
+			shoeTransform = tempShoe.GetComponent<ShoeDisplayItem>().leftShoeTransform;
 		}
 		else
 		{
-			transform = gameObject2.GetComponent<ShoeDisplayItem>().rightShoeTransform;
+			shoeTransform = tempShoe.GetComponent<ShoeDisplayItem>().rightShoeTransform;
 		}
-		TurnOnLightProbes(transform);
+		TurnOnLightProbes(shoeTransform);
 		// The shoe is detached before its temporary parent is destroyed. Otherwise it would be
 		// destroyed along with the parent.
-		transform.parent = null;
-		UnityEngine.Object.Destroy(gameObject2);
-		return transform;
+		shoeTransform.parent = null;
+		UnityEngine.Object.Destroy(tempShoe);
+		return shoeTransform;
 	}
 
 	private void Awake()
