@@ -80,13 +80,13 @@ public class LoadingScreenManager : MonoBehaviour
 
 	public void InstantiateGameObjects()
 	{
-		GameObject gameObject = GameObject.FindWithTag("SceneComponents");
-		if (gameObject == null)
+		GameObject sceneComponents = GameObject.FindWithTag("SceneComponents");
+		if (sceneComponents == null)
 		{
 			UnityEngine.Object.Instantiate(sceneComponentsPrefab, Vector3.zero, Quaternion.identity);
 		}
-		GameObject gameObject2 = GameObject.FindWithTag("PlayerController");
-		if (gameObject2 == null)
+		GameObject playerController = GameObject.FindWithTag("PlayerController");
+		if (playerController == null)
 		{
 			UnityEngine.Object.Instantiate(playerControllerPrefab, Vector3.zero, Quaternion.identity);
 		}
@@ -287,53 +287,53 @@ public class LoadingScreenManager : MonoBehaviour
 	/// </summary>
 	private void UpdateLoading(float asyncProgress)
 	{
-		float num = asyncProgress * 100f * 0.75f;
-		float num2 = (CloudManager.Instance.callbackPendingCount != 0) ? 0 : 15;
-		float num3 = (float)_runCreateCount / 2f;
+		float levelPercent = asyncProgress * 100f * 0.75f;
+		float cloudPercent = (CloudManager.Instance.callbackPendingCount != 0) ? 0 : 15;
+		float runsPercent = _runCreateCount / 2f;
 		// Max with the last value keeps the bar from ever moving backwards, for example when a
 		// cloud callback becomes pending again.
-		int num4 = Mathf.Max(Mathf.RoundToInt(num + num2 + ((!(_newSceneName == "Tutorial_Final")) ? num3 : 10f)), _lastLoadingPercent);
-		if (num4 > 100)
+		int loadingPercent = Mathf.Max(Mathf.RoundToInt(levelPercent + cloudPercent + ((_newSceneName != "Tutorial_Final") ? runsPercent : 10f)), _lastLoadingPercent);
+		if (loadingPercent > 100)
 		{
-			num4 = 100;
+			loadingPercent = 100;
 		}
-		_lastLoadingPercent = num4;
+		_lastLoadingPercent = loadingPercent;
 		if (UIManager.Instance != null)
 		{
-			UIManager.Instance.SetLoadingPercentage(num4, true);
+			UIManager.Instance.SetLoadingPercentage(loadingPercent, true);
 		}
 		if (levelLoadingPercentage != null)
 		{
-			levelLoadingPercentage.text = num4.ToString() + "%";
+			levelLoadingPercentage.text = loadingPercent.ToString() + "%";
 		}
 		if (levelLoadingPercentage3_2 != null)
 		{
-			levelLoadingPercentage3_2.text = num4.ToString() + "%";
+			levelLoadingPercentage3_2.text = loadingPercent.ToString() + "%";
 		}
 		if (levelLoadingPercentage4_3 != null)
 		{
-			levelLoadingPercentage4_3.text = num4.ToString() + "%";
+			levelLoadingPercentage4_3.text = loadingPercent.ToString() + "%";
 		}
 		if (skaterBannerLoadingPercentage != null)
 		{
-			skaterBannerLoadingPercentage.text = num4.ToString() + "%";
+			skaterBannerLoadingPercentage.text = loadingPercent.ToString() + "%";
 		}
 		if (skaterBannerLoadingPercentage3_2 != null)
 		{
-			skaterBannerLoadingPercentage3_2.text = num4.ToString() + "%";
+			skaterBannerLoadingPercentage3_2.text = loadingPercent.ToString() + "%";
 		}
 		if (skaterBannerLoadingPercentage4_3 != null)
 		{
-			skaterBannerLoadingPercentage4_3.text = num4.ToString() + "%";
+			skaterBannerLoadingPercentage4_3.text = loadingPercent.ToString() + "%";
 		}
 		// The overlay fades out as loading advances: at 60% its alpha is 0.4.
 		if (UIManager.Instance != null)
 		{
-			UIManager.Instance.loadingOverlayAlphaTween.GetComponent<UIPanel>().alpha = 1f - (float)num4 / 100f;
+			UIManager.Instance.loadingOverlayAlphaTween.GetComponent<UIPanel>().alpha = 1f - loadingPercent / 100f;
 		}
 		else if (skateBannedBlurTweenAlpha != null)
 		{
-			skateBannedBlurTweenAlpha.alpha = 1f - (float)num4 / 100f;
+			skateBannedBlurTweenAlpha.alpha = 1f - loadingPercent / 100f;
 		}
 	}
 
@@ -366,9 +366,9 @@ public class LoadingScreenManager : MonoBehaviour
 	{
 		get
 		{
-			int @int = PlayerPrefs.GetInt("isLoadingFirstSceen");
+			int storedFlag = PlayerPrefs.GetInt("isLoadingFirstSceen");
 			PlayerPrefs.SetInt("isLoadingFirstSceen", 0);
-			return @int == 1;
+			return storedFlag == 1;
 		}
 	}
 
@@ -394,20 +394,20 @@ public class LoadingScreenManager : MonoBehaviour
 	/// </summary>
 	public void OnCloudAdapterInitComplete()
 	{
-		string text = PlayerManager.lastPlayedLevel;
-		if (text == null || text == string.Empty || PlayerManager.tutorialComplete != 1)
+		string levelName = PlayerManager.lastPlayedLevel;
+		if (levelName == null || levelName == string.Empty || PlayerManager.tutorialComplete != 1)
 		{
-			text = "Tutorial_Final";
+			levelName = "Tutorial_Final";
 		}
-		if (PlayerManager.tutorialComplete == 1 && text == "Tutorial_Final")
+		if (PlayerManager.tutorialComplete == 1 && levelName == "Tutorial_Final")
 		{
-			text = "StonerPlaza_Final";
+			levelName = "StonerPlaza_Final";
 		}
 		Dictionary<string, string> parameters = new Dictionary<string, string>
 		{
 			{
 				"Level",
-				text
+				levelName
 			},
 			{
 				"Triggered By",
@@ -419,8 +419,8 @@ public class LoadingScreenManager : MonoBehaviour
 		{
 			FlurryAgent.Instance.logEvent("Level Load", parameters);
 		}
-		GameAnalyticsSDK.GameAnalytics.NewDesignEvent("LevLoad:" + text + ":Opn");
-		LoadNewScene(text);
+		GameAnalyticsSDK.GameAnalytics.NewDesignEvent("LevLoad:" + levelName + ":Opn");
+		LoadNewScene(levelName);
 	}
 
 	/// <summary>
