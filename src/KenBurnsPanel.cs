@@ -56,10 +56,10 @@ public class KenBurnsPanel : MonoBehaviour {
 	{
 		set
 		{
-			UISpriteData w = imageSprite.GetAtlasSprite();
-			w.x = value.x;
-			w.y = value.y;
-			imageSprite.SetAtlasSprite(w);
+			UISpriteData atlasSpriteData = imageSprite.GetAtlasSprite();
+			atlasSpriteData.x = value.x;
+			atlasSpriteData.y = value.y;
+			imageSprite.SetAtlasSprite(atlasSpriteData);
 		}
 	}
 	
