@@ -149,13 +149,13 @@ public static class XMLTools
 	/// <param name="path">The file to which the serialized object is written.</param>
 	public static void ToXmlFile<T>(this T input, string path)
 	{
-		var ns = new XmlSerializer(typeof(T));
+		var serializer = new XmlSerializer(typeof(T));
 
         FileStream s = new FileStream(path, FileMode.Create);
 
         try
         {
-            ns.Serialize(s, input);
+            serializer.Serialize(s, input);
         }
         finally
         {
