@@ -60,12 +60,12 @@ public class LeaderBoardManager : MonoBehaviour
                 int thatRank = Convert.ToInt32(((List<object>)dict["ranks"])[i]);
 
                 LeaderBoardItemSerializable thisItemSerializable = new LeaderBoardItemSerializable(
-				((ParseObject)thatUser)["userAlias"].ToString(),
-                Convert.ToSingle(((ParseObject)thatUser)["eloRank"]),
-				((ParseObject)thatUser)["profilePictureURL"].ToString(),
+				thatUser["userAlias"].ToString(),
+                Convert.ToSingle(thatUser["eloRank"]),
+				thatUser["profilePictureURL"].ToString(),
                 thatRank,
                         thatUser.Username,
-				((ParseObject)thatUser)["gcId"].ToString()
+				thatUser["gcId"].ToString()
 			);
 				
                 //display the users in the leaderboard
@@ -85,13 +85,13 @@ public class LeaderBoardManager : MonoBehaviour
         table.repositionNow = true;
     }
 
-    private void ReconsructActivityFeedFromPlayerPrefs()
+    private void ReconstructLeaderBoardFromPlayerPrefs()
     {
-        string serialzableActivityFeedSet = PlayerPrefs.GetString("LeaderBoardItemList");
+        string storedItemList = PlayerPrefs.GetString("LeaderBoardItemList");
         // An empty stored string means nothing was cached, so no rows are created.
-        if (serialzableActivityFeedSet != null && serialzableActivityFeedSet != string.Empty)
+        if (storedItemList != null && storedItemList != string.Empty)
         {
-            serializableItemArray = XMLTools.XmlDeserializeFromString<LeaderBoardItemSerializable[]>(serialzableActivityFeedSet);
+            serializableItemArray = XMLTools.XmlDeserializeFromString<LeaderBoardItemSerializable[]>(storedItemList);
 
             foreach(var thisItemSerializable in serializableItemArray)
             {
