@@ -13,20 +13,20 @@ public class CrashLogger : MonoBehaviour {
 
 		AppDomain currentDomain = AppDomain.CurrentDomain;
 
-		currentDomain.UnhandledException += new UnhandledExceptionEventHandler(MyHandler);
+		currentDomain.UnhandledException += new UnhandledExceptionEventHandler(OnUnhandledException);
 
 		Debug.Log("Stored serialized crash log:" + PlayerPrefs.GetString("ManagedCodeCrashLogs"));
 	}
 
-	void MyHandler (object sender, UnhandledExceptionEventArgs args)
+	void OnUnhandledException (object sender, UnhandledExceptionEventArgs args)
 	{
 		Exception e = (Exception)args.ExceptionObject;
 		Debug.Log("crash!:"+e.ToString());
 
-		string myString = e.ToString();
+		string crashLog = e.ToString();
 
 		// Newlines are escaped so the trace stays one line in the stored JSON string.
-		myString = myString.Replace(Environment.NewLine, "\\n");
+		crashLog = crashLog.Replace(Environment.NewLine, "\\n");
 		Console.WriteLine("ToString: " + e.ToString());
 
 		var hashtable = new System.Collections.Hashtable ();
@@ -38,7 +38,7 @@ public class CrashLogger : MonoBehaviour {
 		hashtable.Add ("Build", CurrentBundleVersion.version);
 		hashtable.Add ("Player", PlayerManager.userAlias);
 
-		hashtable.Add("CrashLog", myString);
+		hashtable.Add("CrashLog", crashLog);
 		
 		string jsonString = MiniJSONGallalia.Json.Serialize(hashtable);
 
