@@ -262,11 +262,11 @@ public class ParseErrorSlayer : MonoBehaviour
                 // other shape makes the cast throw inside the continuation.
                 IDictionary<string, object> dict = (Dictionary<string, object>)t.Result;
 
-                List<object> resultList = (List<object>)dict["result"];
-                Debug.Log("result:" + resultList);
+                List<object> highScores = (List<object>)dict["result"];
+                Debug.Log("result:" + highScores);
                 // Encoding and then decoding shows in the log whether the list survives a JSON
                 // round trip.
-                var tempSer = MiniJSONFenretec.jsonEncode(resultList);
+                var tempSer = MiniJSONFenretec.jsonEncode(highScores);
                 Debug.Log("tempSer:" + tempSer);
                 Debug.Log(MiniJSONFenretec.jsonDecode(tempSer));
             }
