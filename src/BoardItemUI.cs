@@ -82,67 +82,60 @@ public class BoardItemUI : MonoBehaviour
     /// </summary>
     public BoardItemUI()
     {
-        var boardBrandLogos = new Dictionary<BoardBrand, string>();
-        boardBrandLogos.Add(BoardBrand.toymachine, "Small_Mono_skateboard-toy-machine-logo-sk-board-stickers-skate-63663");
-        boardBrandLogos.Add(BoardBrand.girl, "Small_Mono_girlLogoRed");
-        boardBrandLogos.Add(BoardBrand.real, "Small_Mono_real-skateboards-logo-1500x1500");
-        boardBrandLogos.Add(BoardBrand.foundation, "Foundation_Logo");
-        boardBrandLogos.Add(BoardBrand.zero, "Zero_Logo_Long");
-        boardBrandLogos.Add(BoardBrand.baker, "Baker_Logo");
-        boardBrandLogos.Add(BoardBrand.deathwish, "Deathwish_Logo");
-        boardBrandLogos.Add(BoardBrand.dgk, "Logo-DGK@2x");
-        boardBrandLogos.Add(BoardBrand.revive, "Logo-Revive@2x");
-        boardBrandLogoDict = boardBrandLogos;
+        boardBrandLogoDict = new Dictionary<BoardBrand, string>();
+        boardBrandLogoDict.Add(BoardBrand.toymachine, "Small_Mono_skateboard-toy-machine-logo-sk-board-stickers-skate-63663");
+        boardBrandLogoDict.Add(BoardBrand.girl, "Small_Mono_girlLogoRed");
+        boardBrandLogoDict.Add(BoardBrand.real, "Small_Mono_real-skateboards-logo-1500x1500");
+        boardBrandLogoDict.Add(BoardBrand.foundation, "Foundation_Logo");
+        boardBrandLogoDict.Add(BoardBrand.zero, "Zero_Logo_Long");
+        boardBrandLogoDict.Add(BoardBrand.baker, "Baker_Logo");
+        boardBrandLogoDict.Add(BoardBrand.deathwish, "Deathwish_Logo");
+        boardBrandLogoDict.Add(BoardBrand.dgk, "Logo-DGK@2x");
+        boardBrandLogoDict.Add(BoardBrand.revive, "Logo-Revive@2x");
 
-        var gripBrandLogos = new Dictionary<GripBrand, string>();
-        gripBrandLogos.Add(GripBrand.none, string.Empty);
-        gripBrandLogos.Add(GripBrand.mob, "Logo-Mob@2x");
-        gripBrandLogos.Add(GripBrand.shakejunt, "Logo-ShakeJunt2@2x");
-        gripBrandLogos.Add(GripBrand.brostyle, "Logo-BroStyle@2x");
-        gripBrandLogos.Add(GripBrand.amgrip, "Logo-Amgrip@2x");
-        gripBrandLogoDict = gripBrandLogos;
+        gripBrandLogoDict = new Dictionary<GripBrand, string>();
+        gripBrandLogoDict.Add(GripBrand.none, string.Empty);
+        gripBrandLogoDict.Add(GripBrand.mob, "Logo-Mob@2x");
+        gripBrandLogoDict.Add(GripBrand.shakejunt, "Logo-ShakeJunt2@2x");
+        gripBrandLogoDict.Add(GripBrand.brostyle, "Logo-BroStyle@2x");
+        gripBrandLogoDict.Add(GripBrand.amgrip, "Logo-Amgrip@2x");
 
-        var gripBrands = new Dictionary<GripBrand, string>();
-        gripBrands.Add(GripBrand.none, string.Empty);
-        gripBrands.Add(GripBrand.mob, "MOB GRIP");
-        gripBrands.Add(GripBrand.shakejunt, "SHAKE JUNT GRIP");
-        gripBrands.Add(GripBrand.brostyle, "BRO STYLE GRIP");
-        gripBrands.Add(GripBrand.amgrip, "AMGRIP");
-        gripBrandDict = gripBrands;
+        gripBrandDict = new Dictionary<GripBrand, string>();
+        gripBrandDict.Add(GripBrand.none, string.Empty);
+        gripBrandDict.Add(GripBrand.mob, "MOB GRIP");
+        gripBrandDict.Add(GripBrand.shakejunt, "SHAKE JUNT GRIP");
+        gripBrandDict.Add(GripBrand.brostyle, "BRO STYLE GRIP");
+        gripBrandDict.Add(GripBrand.amgrip, "AMGRIP");
 
-        var wheelBrandLogos = new Dictionary<WheelBrand, string>();
-        wheelBrandLogos.Add(WheelBrand.none, string.Empty);
-        wheelBrandLogos.Add(WheelBrand.pig, "Logo-Pig@2x");
-        wheelBrandLogos.Add(WheelBrand.spitfire, "Logo-Spitfire@2x");
-        wheelBrandLogos.Add(WheelBrand.gold, "Logo-Gold@2x");
-        wheelBrandLogos.Add(WheelBrand.force, "Logo-Force@2x");
-        wheelBrandLogoDict = wheelBrandLogos;
+        wheelBrandLogoDict = new Dictionary<WheelBrand, string>();
+        wheelBrandLogoDict.Add(WheelBrand.none, string.Empty);
+        wheelBrandLogoDict.Add(WheelBrand.pig, "Logo-Pig@2x");
+        wheelBrandLogoDict.Add(WheelBrand.spitfire, "Logo-Spitfire@2x");
+        wheelBrandLogoDict.Add(WheelBrand.gold, "Logo-Gold@2x");
+        wheelBrandLogoDict.Add(WheelBrand.force, "Logo-Force@2x");
 
-        var wheelBrands = new Dictionary<WheelBrand, string>();
-        wheelBrands.Add(WheelBrand.none, string.Empty);
-        wheelBrands.Add(WheelBrand.pig, "PIG WHEELS");
-        wheelBrands.Add(WheelBrand.spitfire, "SPITFIRE WHEELS");
-        wheelBrands.Add(WheelBrand.gold, "GOLD WHEELS");
-        wheelBrands.Add(WheelBrand.force, "FORCE WHEELS");
-        wheelBrandDict = wheelBrands;
+        wheelBrandDict = new Dictionary<WheelBrand, string>();
+        wheelBrandDict.Add(WheelBrand.none, string.Empty);
+        wheelBrandDict.Add(WheelBrand.pig, "PIG WHEELS");
+        wheelBrandDict.Add(WheelBrand.spitfire, "SPITFIRE WHEELS");
+        wheelBrandDict.Add(WheelBrand.gold, "GOLD WHEELS");
+        wheelBrandDict.Add(WheelBrand.force, "FORCE WHEELS");
 
-        var truckBrandLogos = new Dictionary<TruckBrand, string>();
-        truckBrandLogos.Add(TruckBrand.none, string.Empty);
-        truckBrandLogos.Add(TruckBrand.venture, "Logo-Venture@2x");
-        truckBrandLogos.Add(TruckBrand.independent, "Logo-Independent@2x");
-        truckBrandLogos.Add(TruckBrand.theeve, "Logo-Theeve@2x");
-        truckBrandLogos.Add(TruckBrand.thunder, "Logo-Thunder@2x");
-        truckBrandLogos.Add(TruckBrand.orion, "Logo-Orion@2x");
-        truckBrandLogoDict = truckBrandLogos;
+        truckBrandLogoDict = new Dictionary<TruckBrand, string>();
+        truckBrandLogoDict.Add(TruckBrand.none, string.Empty);
+        truckBrandLogoDict.Add(TruckBrand.venture, "Logo-Venture@2x");
+        truckBrandLogoDict.Add(TruckBrand.independent, "Logo-Independent@2x");
+        truckBrandLogoDict.Add(TruckBrand.theeve, "Logo-Theeve@2x");
+        truckBrandLogoDict.Add(TruckBrand.thunder, "Logo-Thunder@2x");
+        truckBrandLogoDict.Add(TruckBrand.orion, "Logo-Orion@2x");
 
-        var truckBrands = new Dictionary<TruckBrand, string>();
-        truckBrands.Add(TruckBrand.none, string.Empty);
-        truckBrands.Add(TruckBrand.venture, "VENTURE TRUCKS");
-        truckBrands.Add(TruckBrand.independent, "INDEPENDENT TRUCKS");
-        truckBrands.Add(TruckBrand.theeve, "THEEVE TRUCKS");
-        truckBrands.Add(TruckBrand.thunder, "THUNDER TRUCKS");
-        truckBrands.Add(TruckBrand.orion, "ORION TRUCKS");
-        truckBrandDict = truckBrands;
+        truckBrandDict = new Dictionary<TruckBrand, string>();
+        truckBrandDict.Add(TruckBrand.none, string.Empty);
+        truckBrandDict.Add(TruckBrand.venture, "VENTURE TRUCKS");
+        truckBrandDict.Add(TruckBrand.independent, "INDEPENDENT TRUCKS");
+        truckBrandDict.Add(TruckBrand.theeve, "THEEVE TRUCKS");
+        truckBrandDict.Add(TruckBrand.thunder, "THUNDER TRUCKS");
+        truckBrandDict.Add(TruckBrand.orion, "ORION TRUCKS");
     }
 
     /// <summary>
